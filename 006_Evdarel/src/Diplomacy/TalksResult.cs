@@ -1,0 +1,13 @@
+namespace Evdarel.Diplomacy
+{
+    /// <summary>
+    /// How talks ended.
+    /// </summary>
+    public enum TalksResult
+    {
+        Completed,
+        Failed,
+        Cancelled
+    }
+
+}

@@ -1,0 +1,13 @@
+namespace Evdarel.GameActions
+{
+    /// <summary>
+    /// Life cycle of a timed action.
+    /// </summary>
+    public enum GameActionState
+    {
+        Started,
+        Completed,
+        Cancelled,
+        Paused
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evdarel.GlobeInput
+{
+    public interface IGlobeInputData
+    {
+        ExpectedPositionConstraint PositionConstraint { get; }
+    }
+}

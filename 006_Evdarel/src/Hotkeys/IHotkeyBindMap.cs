@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Evdarel.Hotkeys
+{
+    public interface IHotkeyBindMap
+    {
+        IReadOnlyList<HotkeyBind> Bindings { get; }
+    }
+}

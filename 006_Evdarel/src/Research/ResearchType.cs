@@ -1,0 +1,15 @@
+namespace Evdarel.Research
+{
+    public enum ResearchType
+    {
+        /// <summary>
+        /// Zero is kept for "no research type".
+        /// </summary>
+        None = 0,
+        Nation,
+        Recon,
+        Efficiency,
+        Missile,
+        SuperWeapon
+    }
+}

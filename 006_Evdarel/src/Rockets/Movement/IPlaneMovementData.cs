@@ -1,0 +1,7 @@
+namespace Evdarel.Rockets.Movement
+{
+    public interface IPlaneMovementData
+    {
+        float Height { get; }
+    }
+}

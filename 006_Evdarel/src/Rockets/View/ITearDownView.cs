@@ -1,0 +1,7 @@
+namespace Evdarel.Rockets.View
+{
+    public interface ITearDownView
+    {
+        void TearDown();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evdarel.Rockets.VisualOverrides
+{
+    public interface IImpactSpheresOverride
+    {
+        bool ShowsImpactSpheres(WeaponType weapon);
+    }
+}

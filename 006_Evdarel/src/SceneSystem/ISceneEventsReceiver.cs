@@ -1,0 +1,8 @@
+namespace Evdarel.SceneSystem
+{
+    public interface ISceneEventsReceiver
+    {
+        void OnSceneLoaded(string name);
+        void OnSceneUnloaded(string name);
+    }
+}

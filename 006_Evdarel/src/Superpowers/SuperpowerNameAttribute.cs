@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Evdarel.Superpowers
+{
+	public class SuperpowerNameAttribute : PropertyAttribute
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Evdarel.Superweapons
+{
+    public interface IDirtyBombImpactHandler
+    {
+        void OnDirtyBombHit(Transform transform);
+    }
+}

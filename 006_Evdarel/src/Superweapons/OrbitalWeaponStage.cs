@@ -1,0 +1,9 @@
+namespace Evdarel.Superweapons
+{
+    public enum OrbitalWeaponStage
+    {
+        Flight,
+        Setup,
+        Attack
+    }
+}
