@@ -33,6 +33,7 @@ namespace Ralvevik.BlindTime.Coroutines {
             _context = context;
             _pauseToken = pauseToken;
             _onDone = onDone;
+            _coroutine = null;
 
             // StartCoroutine runs the wrapper up to its first yield during this call.
             _coroutine = context.StartCoroutine(CoroutinePauseWrapper());
@@ -45,7 +46,7 @@ namespace Ralvevik.BlindTime.Coroutines {
             _context = context;
             _pauseToken = null;
             _onDone = onDone;
-
+            _coroutine = null;
             _coroutine = context.StartCoroutine(CoroutineWrapper());
         }
 

@@ -1,5 +1,4 @@
 using System;
-using Blind.Utils;
 
 namespace Ralvevik.MVRP.Model {
     public interface ISerializableModel : IModel {

@@ -3,7 +3,6 @@ using System.Text;
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Serialization;
 using Ralvevik.MVRP.Storage;
-using Blind.Utils;
 using UnityEngine;
 using Zenject;
 

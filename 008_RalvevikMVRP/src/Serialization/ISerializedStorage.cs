@@ -2,7 +2,6 @@ using System;
 using Ralvevik.MVRP.Command;
 using Ralvevik.MVRP.Serialization;
 using Ralvevik.MVRP.Storage;
-using Blind.Utils;
 using UnityEngine;
 using Zenject;
 

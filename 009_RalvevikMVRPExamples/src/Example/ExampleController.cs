@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
 
-using Ralvevik.RalvevikUtilities.DebugUtilities;
+using Ralvevik.BlindUtilities.DebugUtilities;
 using Ralvevik.MVRP.Examples.AnotherExample;
 using Ralvevik.MVRP.Examples.Example.Generated;
 using Ralvevik.MVRP.Model;

@@ -189,7 +189,7 @@ namespace Ralvevik.BlindUtilities.DataUtilities {
                 var ch = src[i];
                 // Characters are compacted in place into the copied array, and only the first
                 // dstIdx entries are kept.
-                if (!global::BlindUtilities.DataUtilities.CharUtils.IsWhiteSpaceUnicode(ch)) {
+                if (!CharUtils.IsWhiteSpaceUnicode(ch)) {
                     src[dstIdx++] = ch;
                 }
             }

@@ -46,7 +46,10 @@ namespace Evdarel.ThirdParty.Mailchimp {
             // it.
             var encryptedMail = EncryptMail(mail);
 
-            return string.Format(URL_FORMAT, apiPostfix, LIST_ID, encryptedMail);
+            // MAILCHIMP_BASE_URL (e.g. "http://127.0.0.1:8787") replaces the service host when set.
+            var baseUrl = Environment.GetEnvironmentVariable("MAILCHIMP_BASE_URL");
+            var urlFormat = string.IsNullOrEmpty(baseUrl) ? URL_FORMAT : baseUrl.TrimEnd('/') + "/3.0/lists/{1}/members/{2}";
+            return string.Format(urlFormat, apiPostfix, LIST_ID, encryptedMail);
         }
 
         private string EncryptMail(string mail) {

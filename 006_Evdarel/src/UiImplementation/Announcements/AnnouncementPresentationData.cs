@@ -13,7 +13,7 @@ namespace Evdarel.UiImplementation.Announcements
         public readonly Color IconColor;
         public readonly AudioClip Sound;
 
-        public AnnouncementPresentationData(string header, string message, Sprite icon, Color iconColor, AudioClip sound)
+        public AnnouncementPresentationData(string header, string message, Sprite icon, Color iconColor, AudioClip sound = null)
         {
             Header = header;
             Message = message;

@@ -2,7 +2,6 @@ using Ralvevik.BlindTime.Update.Listeners;
 using Ralvevik.BlindTime.Update.Managers;
 using Evdarel.Cities;
 using Evdarel.UiImplementation.Announcements.Announcers;
-using Priority_Queue;
 using UnityEngine;
 
 namespace Evdarel.UiImplementation.Announcements
