@@ -90,8 +90,23 @@ namespace UniRx
         public static IObservable<Unit> WhenAll(this IEnumerable<IObservable<Unit>> sources) =>
             Rx.Select(WhenAll<Unit>(sources), _ => Unit.Default);
 
-        // Every notification is queued for the main thread's next pump, even when it comes from the main thread.
-        public static IObservable<T> ObserveOnMainThread<T>(this IObservable<T> source) => Rx.ObserveOn(source, MainThreadScheduler.Instance);
+        // Every notification is queued for the main thread's next pump, even when it comes from the main thread; all that
+        // are queued by then arrive in that pump (Rx's ObserveOn would hand out one per pump).
+        public static IObservable<T> ObserveOnMainThread<T>(this IObservable<T> source) =>
+            Rx.Create<T>(observer =>
+            {
+                var cancel = new System.Reactive.Disposables.BooleanDisposable();
+                void Post(Action deliver) => EngineLoop.Post(() =>
+                {
+                    if (!cancel.IsDisposed)
+                        deliver();
+                });
+                var subscription = source.Subscribe(
+                    value => Post(() => observer.OnNext(value)),
+                    error => Post(() => observer.OnError(error)),
+                    () => Post(observer.OnCompleted));
+                return new CompositeDisposable(subscription, cancel);
+            });
 
         // Passes the latest value once frameCount frames have begun without a newer one; completion flushes it.
         public static IObservable<T> ThrottleFrame<T>(this IObservable<T> source, int frameCount) =>

@@ -253,7 +253,7 @@ namespace Zenject
                 FlushQueued(results[i]);
                 foreach (var decorator in _decorators)
                 {
-                    if (decorator.Contract == contract)
+                    if (decorator.Contract == contract && results[i] != null)
                     {
                         results[i] = Decorate(decorator, contract, results[i]);
                     }

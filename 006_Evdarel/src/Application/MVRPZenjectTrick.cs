@@ -1,16 +1,10 @@
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.MvModelView;
 using Ralvevik.MVRP.Presenter;
 using Evdarel.Audio.Music;
 using Evdarel.Data.PersistentData;
 using Evdarel.Data.PersistentData.Migration;
 using Evdarel.Game.Session;
 using Evdarel.Progression;
-using Evdarel.Progression.Experience;
-using Evdarel.Progression.Experience.Providers;
-using Evdarel.Progression.Experience.ProviderView;
-using Evdarel.Progression.Rewards;
-using Evdarel.Rewards;
 using JetBrains.Annotations;
 using UnityEngine;
 using UniRx;

@@ -11,7 +11,7 @@ namespace Evdarel.Application
     {
         public IEnumerator Start()
         {
-            yield return SceneManager.LoadSceneAsync("Bootstrap", LoadSceneMode.Additive);
+            yield return SceneManager.LoadSceneAsync(Game.Scenes.Bootstrap, LoadSceneMode.Additive);
         }
     }
 }

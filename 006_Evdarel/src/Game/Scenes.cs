@@ -5,11 +5,11 @@ namespace Evdarel.Game
     /// </summary>
     public static class Scenes
     {
-        public const string SPLASH      = "SplashScene";
-        public const string ENVIRONMENT = "Environment";
-        public const string MAIN_MENU   = "MainMenu";
-        public const string GAME        = "GameScene";
-        public const string BOOTSTRAP   = "Bootstrap";
-        public const string CROSS_PROMO = "CrossPromo";
+        public const string SplashScene = "SplashScene";
+        public const string Environment = "Environment";
+        public const string MainMenu    = "MainMenu";
+        public const string GameScene   = "GameScene";
+        public const string Bootstrap   = "Bootstrap";
+        public const string CrossPromo  = "CrossPromo";
     }
 }

@@ -16,6 +16,7 @@ namespace Evdarel.GameActions
     [UsedImplicitly]
     public class GameActionModel : SerializableModel<GameActionModel>, IGameAction
     {
+        public const string StatePropertyName = nameof(State);
         public int Owner { get; private set; }
         public float Duration { get; private set; }
 

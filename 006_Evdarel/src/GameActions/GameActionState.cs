@@ -6,6 +6,7 @@ namespace Evdarel.GameActions
     public enum GameActionState
     {
         Started,
+        InProgress = Started,
         Completed,
         Cancelled,
         Paused

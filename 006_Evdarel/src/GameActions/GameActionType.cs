@@ -14,6 +14,7 @@ namespace Evdarel.GameActions
         Defend       = 4,
         Expand       = 8,
         Construct    = 16,
+        Amass        = Construct,
         Deconstruct  = 32,
         Cooldown     = 64,
         Research     = 128,

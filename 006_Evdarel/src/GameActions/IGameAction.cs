@@ -14,6 +14,7 @@ namespace Evdarel.GameActions
         float Duration { get; }
         float SpeedMultiplier { get; set; }
         GameActionType Type { get; }
+        IModel Model => this;
 
         [PutToStub] float Progress { get; set; }
 

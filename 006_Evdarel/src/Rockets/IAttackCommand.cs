@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Evdarel.Rockets
 {
-    public interface IAttackCommand : IActionCommand<Vector3>
+    public interface IAttackCommand : IActionCommand<Vector3>, System.IDisposable
     {
         /// <summary>
         /// Offender data that will be used when the command runs with a target position.

@@ -5,6 +5,7 @@ using Evdarel.Utilities;
 using JetBrains.Annotations;
 using UniRx;
 using UnityEngine.SceneManagement;
+using Scenes = Evdarel.Game.Scenes;
 
 namespace Evdarel.SceneSystem
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.Platform;
 using Evdarel.Game.Session;
 using JetBrains.Annotations;
 

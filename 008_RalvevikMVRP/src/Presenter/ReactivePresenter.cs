@@ -49,7 +49,7 @@ namespace Ralvevik.MVRP.Presenter {
 
     public class ReactivePresenterFactory<TModel, TPresenter> : PlaceholderFactory<TModel, TPresenter>
         where TModel : IModel where TPresenter : ReactivePresenter<TModel> {
-        public new TPresenter Create(TModel model) {
+        public override TPresenter Create(TModel model) {
             var presenter = base.Create(model);
             presenter.BindDataSource();
             return presenter;

@@ -7,7 +7,6 @@ using Ralvevik.MVRP.Examples.Example;
 using Ralvevik.MVRP.Attributes;
 using Ralvevik.MVRP.Command;
 using Ralvevik.MVRP.Examples.AnotherExample.Generated;
-using Ralvevik.MVRP.Extensions;
 using Ralvevik.MVRP.Model;
 
 using UniRx;

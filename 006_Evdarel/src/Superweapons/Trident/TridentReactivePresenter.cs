@@ -76,7 +76,7 @@ namespace Evdarel.Superweapons.Trident
             _view.SetExhaustEnabled(true);
             // Ascent follows the progress of the current action, which in this stage is the spawn
             // action created by the handler.
-            model.CurrentAction.GetProperty<float>(nameof(WeaponMoveAction.Progress))
+            model.CurrentAction.GetProperty<float>(nameof(IGameAction.Progress))
                  .Subscribe(progress => _view.Ascend(model.FlightTarget, model.ElevationTarget, progress))
                  .AddTo(subscriptions);
         }

@@ -22,11 +22,11 @@ namespace Evdarel.Superweapons.Views
 			var stealthView = view.GetComponent<StealthView>();
 			// The null-conditional call tolerates an action with no attack leg, but the return leg
 			// below has no such check.
-			model.Action.WhenType(GameActionType.Attack)?.GetProperty<bool>(nameof(BaseAction.IsActive))
+			model.Action.WhenType(GameActionType.Attack)?.GetProperty<bool>(nameof(IGameAction.IsActive))
 				.IsTrue()
 				.Subscribe(_ => stealthView.Enter())
 				.AddTo(_disposables);
-			model.Action.WhenType(GameActionType.Return).GetProperty<bool>(nameof(BaseAction.IsActive))
+			model.Action.WhenType(GameActionType.Return).GetProperty<bool>(nameof(IGameAction.IsActive))
 				.IsTrue()
 				.Subscribe(_ => stealthView.Exit())
 				.AddTo(_disposables);

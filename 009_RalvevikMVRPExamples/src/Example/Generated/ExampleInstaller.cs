@@ -1,5 +1,4 @@
 using Ralvevik.MVRP.Examples.AnotherExample.Generated;
-using Ralvevik.MVRP.Generated;
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Storage;
 using Ralvevik.MVRP.Presenter;

@@ -1,5 +1,4 @@
 using System;
-using Evdarel.Data.PersistentData.Managers.DebugOnly;
 using JetBrains.Annotations;
 
 namespace Evdarel.Data.PersistentData.Managers

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evdarel.Data.PersistentData.Managers.DebugOnly;
 using Evdarel.Tutorial;
 using JetBrains.Annotations;
 

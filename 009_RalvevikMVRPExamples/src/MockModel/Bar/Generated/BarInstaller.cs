@@ -1,4 +1,3 @@
-using Ralvevik.MVRP.Generated;
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Storage;
 using Ralvevik.MVRP.Presenter;

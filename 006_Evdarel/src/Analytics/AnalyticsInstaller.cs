@@ -1,0 +1,20 @@
+using Evdarel.Analytics.AdjustAnalytics;
+using UnityEngine;
+using Zenject;
+
+namespace Evdarel.Analytics
+{
+    /// <summary>
+    /// Binds the analytics manager (also as IAnalyticsApi for ads) and its Adjust handler.
+    /// </summary>
+    public sealed class AnalyticsInstaller : MonoInstaller
+    {
+        [SerializeField] private AdjustTokenData _adjustTokenData;
+
+        public override void InstallBindings()
+        {
+            Container.Bind<IAnalyticsHandler>().To<AdjustAnalyticsHandler>().AsSingle().WithArguments(_adjustTokenData);
+            Container.BindInterfacesAndSelfTo<AnalyticsManager>().AsSingle();
+        }
+    }
+}

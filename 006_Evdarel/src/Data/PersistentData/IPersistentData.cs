@@ -1,0 +1,9 @@
+namespace Evdarel.Data.PersistentData
+{
+    /// <summary>
+    /// Marks a struct as one saved container that the persistence layer reads and writes.
+    /// </summary>
+    public interface IPersistentData
+    {
+    }
+}
