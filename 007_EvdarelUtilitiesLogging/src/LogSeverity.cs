@@ -16,6 +16,12 @@ namespace Evdarel.Utilities.Logging
 		Info = 1,
 
 		/// <summary>
+		/// The default logging level and a success message: both log as information.
+		/// </summary>
+		Normal = Info,
+		Success = Info,
+
+		/// <summary>
 		/// Warn messages, which mean an unexpected behavior has occured but not an error.
 		/// </summary>
 		Warning = 2,

@@ -158,9 +158,22 @@ namespace UniRx
             });
     }
 
-    // UniRx keeps its Subscribe overloads here; System.ObservableExtensions (namespace System, imported everywhere) already
-    // has the same ones, so repeating them would only make every call ambiguous. The class stays for `using static`.
+    // UniRx's Subscribe overloads, for files that import UniRx but not System. Where System.ObservableExtensions is in
+    // scope too, its identical overload wins the tie, since these need a default argument filled in: no ambiguity.
     public static class ObservableExtensions
     {
+        public readonly struct SubscribeFallback { }
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, SubscribeFallback _ = default) =>
+            System.ObservableExtensions.Subscribe(source, onNext);
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError,
+            SubscribeFallback _ = default) => System.ObservableExtensions.Subscribe(source, onNext, onError);
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted,
+            SubscribeFallback _ = default) => System.ObservableExtensions.Subscribe(source, onNext, onCompleted);
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError,
+            Action onCompleted, SubscribeFallback _ = default) => System.ObservableExtensions.Subscribe(source, onNext, onError, onCompleted);
     }
 }

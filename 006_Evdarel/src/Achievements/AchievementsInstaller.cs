@@ -39,7 +39,7 @@ namespace Evdarel.Achievements
             Container.BindInstance(_superweaponsBindingsRepository);
             // NonLazy creates the platform manager at install time, so platform unlocks are
             // reported even when no screen requests it.
-            Container.Bind<PlatformAchievementsManager>().AsSingle().NonLazy();
+            Container.BindInterfacesAndSelfTo<PlatformAchievementsManager>().AsSingle().NonLazy();
         }
     }
 }

@@ -14,6 +14,19 @@ namespace Ralvevik.BlindUtilities.DataUtilities
             dictionary[key] = dictionary.TryGetValue(key, out var old) ? combine(old, value) : value;
         }
 
+        /// <summary>
+        /// Appends value to the key's list, making the list on first use.
+        /// </summary>
+        public static void Add<TKey, TValue>(this IDictionary<TKey, List<TValue>> dictionary, TKey key, TValue value)
+        {
+            if (!dictionary.TryGetValue(key, out var list))
+            {
+                dictionary[key] = list = new List<TValue>();
+            }
+
+            list.Add(value);
+        }
+
         public static void AddToValue<TKey>(this IDictionary<TKey, int> dictionary, TKey key, int delta) =>
             UpdateValue(dictionary, key, delta, (l, r) => l + r);
     }

@@ -18,7 +18,7 @@ namespace Evdarel.Data.PersistentData {
 
         private void BindIO() {
             // All persistent files live under Unity's per-user persistentDataPath.
-            Container.Bind<IPersistentDataIO>().To<FileIO>().AsSingle().WithArguments(Application.persistentDataPath);
+            Container.Bind<IPersistentDataIO>().To<FileIO>().AsSingle().WithArguments(UnityEngine.Application.persistentDataPath);
         }
 
         private void BindCore() {
@@ -46,7 +46,7 @@ namespace Evdarel.Data.PersistentData {
 
             //Setting lock file under legacy migration to not process file io api change in stable version right away (only after it is released and legacy managers will be removed)
             Container.BindInterfacesTo<FileMigrationLock>().AsSingle()
-                .WithArguments(System.IO.Path.Combine(Application.persistentDataPath, ".legacyMigrationLock"))
+                .WithArguments(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, ".legacyMigrationLock"))
                 .WhenInjectedInto<LegacyMigrationManager>();
         }
     }

@@ -1,5 +1,5 @@
 using System;
-using Ralvevik.MVRP.Platform.Unity;
+using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Presenter;
 using Ralvevik.MVRP.Storage;
 using Evdarel.AsyncLoading;
@@ -100,7 +100,7 @@ namespace Evdarel.Rockets.Offenders
                 // The defend marker follows whether this missile is in the session's possible
                 // defend targets.
                 var offenders = _session.Value.GetCollection<IOffender>
-                    (nameof(ISession.PossibleDefendTargets));
+                    (nameof(IGameSession.PossibleDefendTargets));
                 // Items are matched by Id, not by reference.
                 var addOffenders = offenders.ObserveAdd()
                                             .Where(offender =>
