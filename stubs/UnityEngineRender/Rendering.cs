@@ -290,3 +290,12 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    // Unity's low-level graphics calls: nothing is drawn here.
+    public static class GL
+    {
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
+    }
+}

@@ -9,7 +9,7 @@ namespace Evdarel.AsyncLoading
     /// <summary>
     /// Averages its sources' progress into one value from 0 to 1 and completes once it reaches 1.
     /// </summary>
-    public sealed class ProgressReactiveProperty : IReadOnlyReactiveProperty<float>
+    public sealed class ProgressReactiveProperty : IReadOnlyReactiveProperty<float>, IObserver<float>, IDisposable
     {
         private readonly Subject<float> _subject;
         private readonly CompositeDisposable _subscriptions;

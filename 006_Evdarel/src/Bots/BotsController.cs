@@ -15,7 +15,6 @@ using Evdarel.Game;
 using Evdarel.Game.PlayTime;
 using Evdarel.Game.Session;
 using Evdarel.GameActions;
-using Evdarel.MVRP;
 using Evdarel.Nations;
 using Evdarel.Rockets.Offenders;
 using Evdarel.Superpowers;
@@ -105,7 +104,7 @@ namespace Evdarel.Bots
             _playTimeStorage = playTimeStorage.AssertNotNull();
             _staticData = staticData.AssertNotNull();
 
-            _loopManager.SubscribeTimeDependant(timeDependant: this);
+            _loopManager.SubscribeTimeDependant(this);
             _botSubscriptions = new DictionaryDisposable<IBot, IDisposable>();
 
             _surrenderAnnouncer = surrenderAnnouncer.AssertNotNull();
@@ -418,7 +417,7 @@ namespace Evdarel.Bots
                     continue;
                 }
 
-                ICollection<IActionValuePerception> actions =
+                IEnumerable<IActionValuePerception> actions =
                     _actionsFactory.Create(type, bot, bot.Superpower.Nations[i]);
                 _possibleActions.AddRange(actions);
             }
@@ -451,7 +450,7 @@ namespace Evdarel.Bots
                 // May be null if no nation has this graph id; the factory receives it as is.
                 INation nation = _nations.FirstOrDefault(n => n.Country.GraphId == nationPerception.Key);
                 float mercy = GetMercyTowardPower(bot.GetPerceptionOfPower(owner));
-                ICollection<IAggressiveActionValuePerception> attacks = _actionsFactory.CreateAttacks(bot, nation,
+                IEnumerable<IAggressiveActionValuePerception> attacks = _actionsFactory.CreateAttacks(bot, nation,
                     mercy);
                 _possibleAttacks.AddRange(attacks);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralvevik.MVRP.Model;
-using Evdarel.BlindImplemented;
 using Evdarel.GameActions;
 using JetBrains.Annotations;
 using Zenject;

@@ -1,5 +1,4 @@
 using Ralvevik.MVRP.Serialization;
-using Evdarel.BlindImplemented;
 
 namespace Evdarel.Cooldowns
 {

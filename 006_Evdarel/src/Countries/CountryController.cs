@@ -89,7 +89,7 @@ namespace Evdarel.Countries
             // A permanently blocked country that is destroyed becomes DirtyBombDestroyed instead
             // of plain Destroyed.
             if (country.State == CountryState.Destroyed)
-                country.State = country.PermanentlyBlocked ? CountryState.DirtyBombDestroyed : CountryState.Destroyed;
+                country.State = country.PermanentlyBlocked ? CountryState.DirtyBomb : CountryState.Destroyed;
         }
 
         public ICountry PrepareForNation(int countryId, bool asCapital, int superpowerId)

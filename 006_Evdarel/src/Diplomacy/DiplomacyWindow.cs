@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralvevik.MVRP.Command;
 using Evdarel.Bots.Grudges;
-using Evdarel.Core;
 using Evdarel.Nations;
 using Evdarel.Superpowers;
 using Evdarel.UiImplementation.Widgets;

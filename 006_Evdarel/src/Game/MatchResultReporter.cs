@@ -15,7 +15,6 @@ using Evdarel.Serialization;
 using Evdarel.UiImplementation.Announcements;
 using Evdarel.UiImplementation.Announcements.Announcers;
 using Evdarel.UiSystem.BaseTypes;
-using Evdarel.UiSystem.BaseTypes.WindowProperties;
 using Evdarel.Achievements.Unlocks;
 using Evdarel.Tutorial;
 using JetBrains.Annotations;

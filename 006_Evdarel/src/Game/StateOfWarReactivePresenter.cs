@@ -1,7 +1,7 @@
 using Ralvevik.BlindUtilities.DebugUtilities;
 using Ralvevik.MVRP.Presenter;
 using Evdarel.Audio.Music;
-using Evdarel.Audio.Music.AudioSettings;
+using static Evdarel.Audio.Music.AudioSettings;
 using JetBrains.Annotations;
 using UniRx;
 using Zenject;

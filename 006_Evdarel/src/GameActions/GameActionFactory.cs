@@ -10,7 +10,7 @@ namespace Evdarel.GameActions
 	public sealed class GameActionFactory : SerializableModelFactory<IGameAction, GameActionModel,
 		int, float, GameActionType, IList<IGameAction>, bool>
 	{
-		public IGameAction Create(int owner, float duration, GameActionType type, bool isChild)
+		public IGameAction Create(int owner, float duration, GameActionType type, bool isChild = false)
 		{
 			return Create(owner, duration, type, new List<IGameAction>(), isChild);
 		}
@@ -19,7 +19,7 @@ namespace Evdarel.GameActions
 		/// data must not be empty, because the owner comes from data[0]. The composite's duration
 		/// is the sum, for example 1.5 + 2.5 = 4.
 		/// </summary>
-		public IGameAction Create(GameActionInitializationData[] data)
+		public IGameAction Create(params GameActionInitializationData[] data)
 		{
 			var childActions = new IGameAction[data.Length];
 
@@ -41,7 +41,7 @@ namespace Evdarel.GameActions
 
 	public readonly struct GameActionInitializationData
 	{
-		public GameActionInitializationData(int owner, float duration, GameActionType type)
+		public GameActionInitializationData(int owner, float duration, GameActionType type = GameActionType.None)
 		{
 			Owner = owner;
 			Duration = duration;

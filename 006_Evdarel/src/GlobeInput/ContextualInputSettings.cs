@@ -19,7 +19,7 @@ namespace Evdarel.GlobeInput
         {
             if (constraint == ExpectedPositionConstraint.AnyPhysicalObject)
                 return _clickableMask;
-            if (constraint == ExpectedPositionConstraint.None)
+            if (constraint == ExpectedPositionConstraint.Nowhere)
                 return 0;
 
             // An empty mapping list, or one where no mapping matches, gives mask 0.

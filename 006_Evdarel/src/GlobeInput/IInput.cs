@@ -8,7 +8,7 @@ namespace Evdarel.GlobeInput
     /// </summary>
     public interface IInput<in TConstraint, out TResult>
     {
-        void ExpectInput(TConstraint constraint, Action<TResult> onPassed, System.Action onFailed);
+        void ExpectInput(TConstraint constraint, Action<TResult> onPassed = null, System.Action onFailed = null);
         /// <summary>
         /// Cancels the pending expectation without calling either callback.
         /// </summary>

@@ -25,7 +25,7 @@ namespace Evdarel.Installation
 			
 			// A hidden file in the persistent data folder holds the pending signup across
 			// sessions.
-			string subFilePath = Path.Combine(Application.persistentDataPath, ".mailSubmissionData");
+			string subFilePath = Path.Combine(UnityEngine.Application.persistentDataPath, ".mailSubmissionData");
 			Container.Bind<IMailSubmitter>().To<MailchimpSubmitter>().AsSingle();
 			// Wraps the Mailchimp submitter so every IMailSubmitter consumer goes through the
 			// sentinel; 5f is the retry interval in minutes.

@@ -1,6 +1,5 @@
 using System.Linq;
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.Model.Extensions;
 using Evdarel.Countries;
 using Evdarel.Data;
 using Evdarel.GameActions;

@@ -79,7 +79,7 @@ namespace Evdarel.NewsBulletin
 				var icon = Observable.Return(headline.Icon);
 				var background = Observable.Return(headline.Background);
 				// Captures this headline, so each command opens its own link.
-				var command = new ConfigurableCommand(() => Application.OpenURL(headline.URL));
+				var command = new ConfigurableCommand(() => UnityEngine.Application.OpenURL(headline.URL));
 				headlines.Add(new NewsHeadline(headline.Header, headline.Content, icon, background, command));
 			}
 

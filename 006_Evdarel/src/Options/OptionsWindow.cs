@@ -85,7 +85,7 @@ namespace Evdarel.Options
             // mobile one, so only one set of references stays alive.
             _usedReferences = _pcReferences;
             
-            switch (Application.platform)
+            switch (UnityEngine.Application.platform)
             {
                 case RuntimePlatform.Android:
                 case RuntimePlatform.IPhonePlayer:

@@ -33,7 +33,7 @@ namespace Evdarel.PlatformUtils
                     // None acts only when no selected symbol is set and the current platform is
                     // not listed.
                     perform = (_symbols & Preprocessor.CurrentFlags) is 0 &&
-                              !_platforms.Contains(Application.platform);
+                              !_platforms.Contains(UnityEngine.Application.platform);
                     break;
 
                 case Validate.Any:
@@ -41,14 +41,14 @@ namespace Evdarel.PlatformUtils
                     // platform is listed.
                     perform = _symbols is 0 ||
                               (_symbols & Preprocessor.CurrentFlags) is not 0 ||
-                              _platforms.Contains(Application.platform);
+                              _platforms.Contains(UnityEngine.Application.platform);
                     break;
 
                 case Validate.All:
                     // All needs every selected symbol set and the platform listed. With no symbols
                     // selected, only the platform counts.
                     perform = (_symbols & Preprocessor.CurrentFlags) == _symbols &&
-                              _platforms.Contains(Application.platform);
+                              _platforms.Contains(UnityEngine.Application.platform);
                     break;
 
                 default:

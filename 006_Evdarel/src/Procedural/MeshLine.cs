@@ -1,4 +1,3 @@
-using Ralvevik.BlindUtilities.Extension;
 using Ralvevik.BlindUtilities.Science;
 using Evdarel.Utilities;
 using ModestTree;

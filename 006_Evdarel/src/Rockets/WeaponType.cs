@@ -7,6 +7,7 @@ namespace Evdarel.Rockets
         /// superweapons.
         /// </summary>
         None = 0,
+        DummyWeapon = None,
         Cruise = 1,
         IRBM = 2,
         ICBM = 3,

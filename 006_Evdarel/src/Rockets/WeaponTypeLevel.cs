@@ -12,7 +12,7 @@ namespace Evdarel.Rockets
 
         public readonly int Level;
 
-        public WeaponTypeLevel(WeaponType weaponType, int level)
+        public WeaponTypeLevel(WeaponType weaponType, int level = 0)
         {
             WeaponType = weaponType;
             Level = level;

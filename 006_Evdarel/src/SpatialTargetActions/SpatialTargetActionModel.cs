@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.Platform.Unity;
 using Evdarel.GameActions;
 using Evdarel.Rockets;
 using Evdarel.Serialization;

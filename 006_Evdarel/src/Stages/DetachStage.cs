@@ -17,7 +17,7 @@ namespace Evdarel.Stages
     /// falls away, then hides itself and completes.
     /// </summary>
     [Serializable]
-    public sealed class DetachStage : IStageAction
+    public sealed class DetachStage : IStageAction, IUpdateable
     {
         /// <summary>
         /// Turn rate in radians per second at which the fall direction bends toward the down

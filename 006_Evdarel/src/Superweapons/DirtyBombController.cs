@@ -32,7 +32,7 @@ namespace Evdarel.Superweapons
         private readonly IDamagePointMesh _damagePointMesh;
         private readonly ISingletonStorage<IOffendersHitHistory> _hitHistoryStorage;
 
-        private readonly ScriptableData.CurveScriptable _scaleCurve;
+        private readonly Data.ScriptableData.CurveScriptable _scaleCurve;
         private readonly OffenderData _dirtyBombData;
         private readonly IEntitiesStorage<IOffender> _offendersStorage;
         private readonly OffensiveRocketLauncher _rocketLauncher;
@@ -59,7 +59,7 @@ namespace Evdarel.Superweapons
                                    FixedTimeCooldownFactory.Provider cooldownsProvider,
                                    IDataRepositoryReader dataReader,
                                    ICountryController countryController,
-                                   ScriptableData.CurveScriptable scaleCurve)
+                                   Data.ScriptableData.CurveScriptable scaleCurve)
         {
             _rocketLauncher           = rocketLauncher.AssertNotNull();
             _damagePointMesh          = damagePointMesh.AssertNotNull();

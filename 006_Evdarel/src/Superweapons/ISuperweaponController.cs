@@ -22,7 +22,7 @@ namespace Evdarel.Superweapons
         /// <summary>
         /// targetObject is the object that was hit at the target point.
         /// </summary>
-        IGameAction Use(ISuperpower superpower, Vector3 target, GameObject targetObject);
+        IGameAction Use(ISuperpower superpower, Vector3 target, GameObject targetObject = null);
 
         /// <summary>
         /// Call before Use to check whether the target is valid for this superpower.

@@ -102,7 +102,7 @@ namespace Evdarel.UiSystem
             /// The editor uses its own flag; in builds the setup is used if any of its symbols is
             /// set.
             /// </summary>
-            public bool ShouldUse => Application.isEditor
+            public bool ShouldUse => UnityEngine.Application.isEditor
                 ? _useInEditor
                 : (Preprocessor.CurrentFlags & _useWithSymbols) != 0;
 

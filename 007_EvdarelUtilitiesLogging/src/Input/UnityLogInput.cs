@@ -15,14 +15,14 @@ namespace Evdarel.Utilities.Logging.Input
         {
             // The threaded callback fires from whichever thread logged, so subscribers must not
             // touch engine objects directly.
-            Application.logMessageReceivedThreaded += OnUnityMessageReceived;
+            UnityEngine.Application.logMessageReceivedThreaded += OnUnityMessageReceived;
         }
 
         public void Dispose()
         {
             // Must be disposed to unhook from the static engine event, otherwise the callback
             // keeps this input alive.
-            Application.logMessageReceivedThreaded -= OnUnityMessageReceived;
+            UnityEngine.Application.logMessageReceivedThreaded -= OnUnityMessageReceived;
         }
 
         private void OnUnityMessageReceived(string condition, string stacktrace, LogType type)

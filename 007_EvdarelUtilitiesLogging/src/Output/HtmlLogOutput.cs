@@ -73,7 +73,7 @@ namespace Evdarel.Utilities.Logging.Output
             writer.WriteEndElement();
             writer.WriteStartElement("body");
             // Reads engine application settings, so flushing is expected on the main thread.
-            WriteInTag(writer, "h1", $"{Application.productName} ({Application.version}) log:");
+            WriteInTag(writer, "h1", $"{UnityEngine.Application.productName} ({UnityEngine.Application.version}) log:");
             writer.WriteStartElement("table");
             writer.WriteAttributeString("style", "margin: 0px; width: 100%;");
             WriteInTag(writer, "th", "Severity");

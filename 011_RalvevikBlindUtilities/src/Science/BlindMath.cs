@@ -10,7 +10,7 @@ namespace Ralvevik.BlindUtilities.Science
         /// </summary>
         private const float ZERO_TOLERANCE = 1e-5f;
 
-        public static bool ApproximatelyZero(float value) => Mathf.Abs(value) < ZERO_TOLERANCE;
+        public static bool ApproximatelyZero(this float value) => Mathf.Abs(value) < ZERO_TOLERANCE;
 
         /// <summary>
         /// Modulo with the sign of the divisor, so Mod(-1, 3) is 2 where -1 % 3 is -1.
@@ -30,7 +30,7 @@ namespace Ralvevik.BlindUtilities.Science
         /// <summary>
         /// Linear map of value from [fromMin, fromMax] to [toMin, toMax], not clamped.
         /// </summary>
-        public static float Map(float value, float fromMin, float fromMax, float toMin, float toMax) =>
+        public static float Map(this float value, float fromMin, float fromMax, float toMin, float toMax) =>
             toMin + (value - fromMin) * (toMax - toMin) / (fromMax - fromMin);
 
         /// <summary>

@@ -3,14 +3,12 @@ namespace Evdarel.Ability.State
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Ralvevik.MVRP.Command.Args;
     using Evdarel.Cooldowns;
     using Evdarel.Rockets;
     using Evdarel.Rockets.Offenders;
     using Evdarel.Superweapons;
     using JetBrains.Annotations;
     using UniRx;
-    using Utilities.Extensions;
     using Zenject;
 
     /// <summary>
@@ -18,7 +16,7 @@ namespace Evdarel.Ability.State
     /// launched game action completes or is cancelled.
     /// </summary>
     [UsedImplicitly]
-    public sealed class AirplaneStateMachine : DefaultSuperweaponStateMachine
+    public sealed partial class AirplaneStateMachine : DefaultSuperweaponStateMachine
     {
         private readonly Dictionary<AbilityState, AbilityState> _transitions;
         private IDisposable _weaponAction;

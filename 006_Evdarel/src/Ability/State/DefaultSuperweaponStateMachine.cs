@@ -12,7 +12,6 @@ namespace Evdarel.Ability.State
     using Evdarel.Research.Effects;
     using Evdarel.Superpowers;
     using Evdarel.Superweapons;
-    using Evdarel.Utilities.Extensions;
     using JetBrains.Annotations;
     using UniRx;
     using Zenject;
@@ -22,7 +21,7 @@ namespace Evdarel.Ability.State
     /// the capital; losing it rolls research or construction back.
     /// </summary>
     [UsedImplicitly]
-    public class DefaultSuperweaponStateMachine : AbilityStateMachine, IDisposable
+    public partial class DefaultSuperweaponStateMachine : AbilityStateMachine, IDisposable
     {
         private const string UNRESEARCHED = "14_SW_unresearched";
         private const string RESEARCHING = "14_researching";

@@ -5,7 +5,7 @@ using Evdarel.Diplomacy;
 using Evdarel.Nations;
 using Evdarel.Session;
 using Evdarel.Superpowers;
-
+using Evdarel.Bots.Perception;
 using JetBrains.Annotations;
 
 namespace Evdarel.Bots.Actions {

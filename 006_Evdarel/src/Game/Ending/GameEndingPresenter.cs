@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Evdarel.Achievements;
 using Evdarel.Cities;
-using Evdarel.Cities.States;
 using Evdarel.Countries;
 using Evdarel.Game.PlayTime;
 using Evdarel.Game.Session;

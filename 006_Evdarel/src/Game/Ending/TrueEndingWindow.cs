@@ -1,5 +1,3 @@
-using Evdarel.Input.Interfaces;
-using Evdarel.UiImplementation.Animation.Base;
 using Evdarel.UiSystem.BaseTypes;
 using Evdarel.UiSystem.Window;
 using Evdarel.UITools;
@@ -9,7 +7,6 @@ using UnityEngine.Serialization;
 using JetBrains.Annotations;
 using Ralvevik.MVRP.Command;
 using Evdarel.UiImplementation.Widgets;
-using static Evdarel.UiImplementation.Animation.TransitionsLibrary;
 
 namespace Evdarel.Game.Ending
 {

@@ -2,7 +2,6 @@ using Zenject;
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Storage;
 using Ralvevik.MVRP.Serialization;
-using Blind.Pools;
 
 namespace Evdarel.Game.Generated
 {

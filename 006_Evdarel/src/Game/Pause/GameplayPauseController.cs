@@ -2,7 +2,6 @@ using System;
 using Ralvevik.BlindTime.TimeControl;
 using Ralvevik.MVRP.Command;
 using Ralvevik.MVRP.Model;
-using Blind.Utils;
 using JetBrains.Annotations;
 using Zenject;
 using static Ralvevik.BlindUtilities.DebugUtilities.BlindAssertions;

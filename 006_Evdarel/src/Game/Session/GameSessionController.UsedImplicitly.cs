@@ -11,7 +11,6 @@ using Evdarel.Rockets;
 using Evdarel.Superpowers;
 using Evdarel.Superweapons;
 using Evdarel.UiSystem.BaseTypes;
-using Evdarel.Utilities.EventLogging.Core;
 using Evdarel.Utilities.Logging;
 using Ralvevik.BlindUtilities.DebugUtilities;
 using JetBrains.Annotations;

@@ -2,7 +2,6 @@ using System;
 using Ralvevik.DataManagement;
 using Ralvevik.MVRP.Storage;
 using Ralvevik.BlindUtilities.DebugUtilities;
-using Blind.Utils.Extensions;
 using Evdarel.Game.Session;
 using Evdarel.Globe;
 using Evdarel.GlobeInput;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralvevik.MVRP.Extensions;
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Storage;
 using Ralvevik.BlindUtilities.DebugUtilities;
-using Blind.Utils.Extensions;
 using Evdarel.Countries;
 using Evdarel.Expanding;
 using Evdarel.Game.Session;

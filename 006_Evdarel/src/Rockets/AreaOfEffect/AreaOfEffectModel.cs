@@ -5,7 +5,6 @@ namespace Evdarel.Rockets.AreaOfEffect
 	using Ralvevik.MVRP.Model;
 	using GameActions;
 	using JetBrains.Annotations;
-	using Ralvevik.MVRP.Platform.Unity;
 	using Serialization;
 	using Zenject;
 	using ByteArrayConverter = Ralvevik.MVRP.Model.ByteArrayConverter;

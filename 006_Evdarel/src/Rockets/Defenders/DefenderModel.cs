@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.Platform.Unity;
 using Evdarel.Easings;
 using Evdarel.GameActions;
 using Evdarel.Rockets.Offenders;
@@ -32,7 +31,7 @@ namespace Evdarel.Rockets.Defenders {
 
       // StaticData is saved only as its weapon type and rebuilt from the repository on load. The
       // repository must therefore know every saved type.
-      SerializationStrategy.AddRange(
+      SerializationStrategy.AddRange(new[] {
         new PropertySerialization(nameof(Origin), () => serialization.SerializeVector3(() => Origin)
       , c=> Origin = c.ReadVector3()), new PropertySerialization(
           nameof(InterceptionPoint), () => serialization.SerializeVector3(() => InterceptionPoint)
@@ -47,7 +46,7 @@ namespace Evdarel.Rockets.Defenders {
           {
             var type = (WeaponType)c.ReadInt();
             StaticData = repository.GetDefenderData(type);
-          }));
+          })});
     }
 
     public Vector3 Origin { get; private set; }

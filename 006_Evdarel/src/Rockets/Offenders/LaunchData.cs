@@ -25,7 +25,7 @@ namespace Evdarel.Rockets.Offenders
         /// Without a direction, TrajectoryDirection is zero; it is only read for directional
         /// trajectories.
         /// </summary>
-        public LaunchData(Vector3 start, Vector3 destination, int superpowerId, OffenderData offenderData, GameActionState crashState, GameActionInitializationData[] actions, int level)
+        public LaunchData(Vector3 start, Vector3 destination, int superpowerId, OffenderData offenderData, GameActionState crashState, GameActionInitializationData[] actions, int level = 0)
         {
             Start = start;
             Destination = destination;
@@ -37,7 +37,7 @@ namespace Evdarel.Rockets.Offenders
             Level = level;
         }
 
-        public LaunchData(Vector3 start, Vector3 destination, Vector3 trajectoryDirection, int superpowerId, OffenderData offenderData, GameActionState crashState, GameActionInitializationData[] actions, int level)
+        public LaunchData(Vector3 start, Vector3 destination, Vector3 trajectoryDirection, int superpowerId, OffenderData offenderData, GameActionState crashState, GameActionInitializationData[] actions, int level = 0)
         {
             Start = start;
             Destination = destination;

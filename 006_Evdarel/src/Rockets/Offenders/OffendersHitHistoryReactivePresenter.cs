@@ -1,7 +1,5 @@
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Presenter;
-using Evdarel.KOTH.Data;
-using Evdarel.KOTH.View.DirtyBomb;
 using Ralvevik.BlindUtilities.DebugUtilities;
 using JetBrains.Annotations;
 using UniRx;

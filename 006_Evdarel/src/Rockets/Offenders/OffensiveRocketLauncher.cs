@@ -61,12 +61,12 @@ namespace Evdarel.Rockets.Offenders
             return _rocketsFactory.Create(data.OffenderData.HitPoints, offenderInitializationData);
         }
 
-        public IOffender LaunchAttack(Vector3 start, Vector3 to, int superpowerId, OffenderData offenderData, int level)
+        public IOffender LaunchAttack(Vector3 start, Vector3 to, int superpowerId, OffenderData offenderData, int level = 0)
         {
             return LaunchAttack(start, to, Vector3.zero, superpowerId, offenderData, level);
         }
 
-        public IOffender LaunchAttack(Vector3 start, Vector3 to, Vector3 trajectoryDirection, int superpowerId, OffenderData offenderData, int level)
+        public IOffender LaunchAttack(Vector3 start, Vector3 to, Vector3 trajectoryDirection, int superpowerId, OffenderData offenderData, int level = 0)
         {
             // Level indexes DeliveryTime, so it must be within the array. The crash state is
             // always Completed, and the action is a single Attack owned by the superpower.

@@ -4,7 +4,6 @@ using Ralvevik.MVRP.Model;
 using Evdarel.Ability;
 using Evdarel.Research;
 using Evdarel.Research.Data;
-using Evdarel.Superpowers.Abilities.Active;
 
 namespace Evdarel.Superpowers.Abilities
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Ralvevik.DataManagement;
-using Blind.Logging;
 using Ralvevik.MVRP.Command;
 using Ralvevik.MVRP.Model;
 using Evdarel.AsyncLoading;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Evdarel.Ability.State;
 using Evdarel.Cooldowns;
-using Evdarel.DataSources;
 using Evdarel.Game;
 using Evdarel.GameActions;
 using Evdarel.Rockets;
@@ -121,7 +120,7 @@ public sealed class KaliStormController : SuperweaponController, IDisposable
             origin, target, superpowerId, _rocketData,
             GameActionState.Completed, actionInitData);
 
-        OffenderCreationData offenderCreationData = _rocketLauncher.Launch(launchData);
+        IOffender offenderCreationData = _rocketLauncher.Launch(launchData);
 
         return offenderCreationData.Action;
     }

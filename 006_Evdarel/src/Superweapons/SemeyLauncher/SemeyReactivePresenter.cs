@@ -12,23 +12,6 @@ using Zenject;
 
 namespace Evdarel.Superweapons.SemeyLauncher
 {
-    public static class SemeyUtility
-    {
-        /// <summary>
-        /// Builds a rotation whose up axis points from target toward origin. If that direction is
-        /// parallel to world up, the cross product is zero and the result is degenerate.
-        /// </summary>
-        public static Quaternion FaceTargetWithUpPrimary(Vector3 target, Vector3 origin)
-        {
-            var up = (origin - target).normalized;
-            var right = Vector3.Cross(up, Vector3.up);
-            var forward = Vector3.Cross(up, right);
-
-            var rotation = Quaternion.LookRotation(forward, up);
-            return rotation;
-        }
-    }
-
     [UsedImplicitly]
     public sealed class SemeyReactivePresenter : ReactivePresenter<SemeyModel>
     {

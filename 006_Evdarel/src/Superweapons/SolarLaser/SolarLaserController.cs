@@ -8,8 +8,6 @@ using JetBrains.Annotations;
 using Ralvevik.BlindUtilities.DebugUtilities;
 using System;
 using Evdarel.GameActions;
-using Evdarel.Superpowers.Handlers;
-using Ralvevik.MVRP.Controller;
 using UnityEngine;
 using UniRx;
 

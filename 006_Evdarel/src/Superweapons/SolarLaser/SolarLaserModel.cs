@@ -6,7 +6,6 @@ using Evdarel.Superpowers;
 using JetBrains.Annotations;
 using Ralvevik.DataManagement;
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.Platform.Unity;
 using Evdarel.Globe;
 using UnityEngine;
 using Zenject;

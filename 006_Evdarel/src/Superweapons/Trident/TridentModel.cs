@@ -4,7 +4,6 @@ using System.Linq;
 using Ralvevik.BlindUtilities.DataUtilities;
 using Ralvevik.DataManagement;
 using Ralvevik.MVRP.Model;
-using Ralvevik.MVRP.Platform.Unity;
 using Evdarel.GameActions;
 using Evdarel.Globe;
 using Evdarel.Superpowers;

@@ -4,7 +4,6 @@ using Ralvevik.BlindUtilities.DebugUtilities;
 using Ralvevik.MVRP.Storage;
 using Evdarel.Countries.DamageSystem;
 using Evdarel.Diplomacy;
-using Evdarel.Extensions;
 using Evdarel.Nations;
 using Evdarel.Rockets;
 using Evdarel.Superpowers;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ralvevik.MVRP.Resource;
 using Evdarel.Utilities.Logging;
 using UnityEngine;
 

@@ -105,8 +105,8 @@ namespace Evdarel.UiImplementation.Installers
             // Only Windows editor and player builds get the desktop tutorial steps. Every other
             // platform falls back to the mobile set.
             var tutorialSteps = _tutorialStepsRepositoryMobile;
-            if (Application.platform == RuntimePlatform.WindowsEditor ||
-                Application.platform == RuntimePlatform.WindowsPlayer)
+            if (UnityEngine.Application.platform == RuntimePlatform.WindowsEditor ||
+                UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer)
             {
                 tutorialSteps = _tutorialStepsRepositoryDesktop;
             }

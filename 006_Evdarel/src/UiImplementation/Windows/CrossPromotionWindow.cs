@@ -89,7 +89,7 @@ namespace Evdarel.UiImplementation.Windows
             // Block is set so the promotion is not offered again once the player has accepted.
             _stellarPromo.Block = true;
             
-            Application.OpenURL(ARCADE_URL);
+            UnityEngine.Application.OpenURL(ARCADE_URL);
         }
         
         [UsedImplicitly] 

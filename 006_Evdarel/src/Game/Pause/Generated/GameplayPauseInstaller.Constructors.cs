@@ -1,7 +1,6 @@
 using Zenject;
 using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Storage;
-using Blind.Pools;
 
 namespace Evdarel.Game.Pause.Generated
 {

@@ -1,4 +1,3 @@
-using Blind;
 using UnityEngine;
 using Ralvevik.BlindUtilities.DebugUtilities;
 using Evdarel.ColorPalette;

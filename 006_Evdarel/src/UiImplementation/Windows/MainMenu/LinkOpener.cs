@@ -37,7 +37,7 @@ namespace Evdarel.UiImplementation.Windows.MainMenu
         {
             // The lookup happens at click time, so changes to the list take effect without
             // re-injecting.
-            Application.OpenURL(_linkList.GetLink(_linkId));
+            UnityEngine.Application.OpenURL(_linkList.GetLink(_linkId));
         }
     }
 }

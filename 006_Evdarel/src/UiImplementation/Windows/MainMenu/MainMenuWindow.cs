@@ -224,7 +224,7 @@ namespace Evdarel.UiImplementation.Windows.MainMenu
 
         public void CloseGame()
         {
-            Application.Quit();
+            UnityEngine.Application.Quit();
         }
 
         protected override void OnDestroyImpl()
