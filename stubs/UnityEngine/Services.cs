@@ -276,6 +276,15 @@ namespace UnityEngine
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
                 => SerializedFields.Fields(objectType).Cast<MemberInfo>().ToList();
 
+            // Unity reads a class by its fields even when it is enumerable; only arrays and lists are sequences.
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                bool sequence = objectType.IsArray || objectType.IsGenericType && objectType.GetGenericTypeDefinition() == typeof(List<>);
+                return !sequence && objectType.IsClass && objectType != typeof(string) && typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType)
+                    ? CreateObjectContract(objectType)
+                    : base.CreateContract(objectType);
+            }
+
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var p = base.CreateProperty(member, memberSerialization);
