@@ -276,7 +276,10 @@ namespace UnityEngine.SceneManagement
         private static void Unload(SceneData data)
         {
             if (!_loaded.Contains(data)) return;
-            foreach (var root in data.roots.ToList()) Lifecycle.DestroyNow(root);
+            // As in Unity, objects flagged DontSave are no part of the scene and outlive it.
+            foreach (var root in data.roots.ToList())
+                if ((root.hideFlags & HideFlags.DontSaveInBuild) != 0) Lifecycle.DontDestroyOnLoad(root);
+                else Lifecycle.DestroyNow(root);
             data.isLoaded = false;
             _loaded.Remove(data);
             if (_active == data) _active = _loaded.FirstOrDefault();

@@ -280,9 +280,13 @@ namespace UnityEngine
             protected override JsonContract CreateContract(Type objectType)
             {
                 bool sequence = objectType.IsArray || objectType.IsGenericType && objectType.GetGenericTypeDefinition() == typeof(List<>);
-                return !sequence && objectType.IsClass && objectType != typeof(string) && typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType)
+                var contract = !sequence && objectType.IsClass && objectType != typeof(string) && typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType)
                     ? CreateObjectContract(objectType)
                     : base.CreateContract(objectType);
+                // Like Unity, a class with no parameterless constructor is made without one.
+                if (contract is JsonObjectContract o && o.DefaultCreator == null && objectType.IsClass && !objectType.IsAbstract)
+                    o.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType);
+                return contract;
             }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

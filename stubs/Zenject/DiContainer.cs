@@ -316,7 +316,12 @@ namespace Zenject
                         results.Add(Resolve(sub));
                         break;
                     case Source.Prefab:
-                        results.Add(InstantiatePrefabForComponent(concrete, b.Prefab, null, b.Args));
+                        // Cached once made, before the prefab's objects are injected, so they may ask for it.
+                        InstantiatePrefabForComponent(concrete, b.Prefab, null, b.Args, c =>
+                        {
+                            results.Add(c);
+                            if (key != null) _cache[key] = results;
+                        });
                         break;
                     case Source.NewGameObject:
                         results.Add(NewComponentOnNewGameObject(concrete, b.Args));
@@ -477,10 +482,15 @@ namespace Zenject
         public T InstantiatePrefabForComponent<T>(Object prefab, Transform parent = null, IEnumerable<object> extraArgs = null) =>
             (T)InstantiatePrefabForComponent(typeof(T), prefab, parent, extraArgs?.Select(TypeValuePair.Of).ToList());
 
-        internal object InstantiatePrefabForComponent(Type type, Object prefab, Transform parent, List<TypeValuePair> args)
+        internal object InstantiatePrefabForComponent(Type type, Object prefab, Transform parent, List<TypeValuePair> args,
+            Action<Component> made = null)
         {
             Component component = null;
-            InstantiatePrefabInternal(prefab, parent, type, c => component = c, args);
+            InstantiatePrefabInternal(prefab, parent, type, c =>
+            {
+                component = c;
+                if (c != null) made?.Invoke(c);
+            }, args);
             if (component == null)
             {
                 throw new ZenjectException($"Prefab '{prefab?.name}' has no component of type '{Name(type)}'");
@@ -506,11 +516,11 @@ namespace Zenject
             }
             var copy = (GameObject)Object.Instantiate(source, _holder.transform, false);
             var main = lookup == null ? null : copy.GetComponentInChildren(lookup, true);
+            found?.Invoke(main);
             foreach (var behaviour in copy.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 InjectMembers(behaviour, behaviour == main ? args : null);
             }
-            found?.Invoke(main);
             bool active = copy.activeSelf;
             copy.SetActive(false);
             copy.transform.SetParent(parent, false);

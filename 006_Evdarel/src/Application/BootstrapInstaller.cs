@@ -79,6 +79,8 @@ namespace Evdarel.Application
             Container.Bind<ISceneEventsReceiver>().To<SceneLoadingFacade>().FromResolve().WhenInjectedInto<Session.SessionReactivePresenter>();
                   
             Container.BindInterfacesAndSelfTo<TutorialController>().AsSingle();
+            // The send-logs button, shown and hidden with the cheats console (CheatsHandler).
+            Container.Bind<SendLogsUI>().FromComponentInNewPrefab(_sendLogsPrefab).AsSingle().NonLazy();
         }
 
         private void InstallLogger()

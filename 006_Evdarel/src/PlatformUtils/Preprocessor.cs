@@ -13,6 +13,7 @@ namespace Evdarel.PlatformUtils
         {
             // Each setter is Conditional, so its call is removed unless its symbol is defined when
             // this file compiles. CurrentFlags keeps only those bits.
+            SetDevFlag(ref CurrentFlags);
             SetPremiumFlag(ref CurrentFlags);
             SetSteamFlag(ref CurrentFlags);
         }

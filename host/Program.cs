@@ -1,0 +1,171 @@
+// The start: registers the game's scenes, loads SplashScene as Unity does, and runs frames at a fixed step, one
+// command of standard input at a time (key, tap, click, wait, screen, quit).
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Evdarel.Globe;
+using Evdarel.UiSystem.BaseTypes;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        private const float Step = 1f / 30f;
+
+        public static int Main()
+        {
+            Mailchimp.MailchimpListServer mail = null;
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("MAILCHIMP_BASE_URL")))
+            {
+                mail = new Mailchimp.MailchimpListServer();
+                mail.Start(FreePort());
+                Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", mail.BaseUrl);
+            }
+            EngineLoop.BindToCurrentThread();
+            Stage.RegisterAll();
+            SceneManager.LoadScene(Evdarel.Game.Scenes.SplashScene);
+            string line;
+            while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Run(line);
+                EngineLoop.Step(Step);
+            }
+            // As the player does on quit (and at the end of the input): OnApplicationQuit, then every object destroyed.
+            if (!EngineLoop.QuitRequested)
+            {
+                Application.Quit();
+                EngineLoop.Step(Step);
+            }
+            EngineLoop.Reset();
+            mail?.Stop();
+            return 0;
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        public static void Run(string line)
+        {
+            var parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            var arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "key" when Enum.TryParse(arg, true, out KeyCode key):
+                    Input.PressKey(key);
+                    EngineLoop.Step(Step);
+                    Input.ReleaseKey(key);
+                    break;
+                case "tap" when int.TryParse(arg, out int country):
+                    Tap(country);
+                    break;
+                case "click":
+                    Click(arg);
+                    break;
+                case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                    for (int i = (int)Math.Round(seconds / Step); i > 1 && !EngineLoop.QuitRequested; i--) EngineLoop.Step(Step);
+                    break;
+                case "screen":
+                    Console.Write(Screen());
+                    break;
+                case "quit":
+                    Application.Quit();
+                    break;
+                default:
+                    Error($"unknown command '{line}' (key <KeyCode>, tap <country id>, click <window>/<object>, wait <seconds>, screen, quit)");
+                    break;
+            }
+        }
+
+        private static void Error(string message) => Console.WriteLine("host: " + message);
+
+        // A touch on the centre of the country's tile, as the scene camera sees it: down for one frame, then lifted.
+        private static void Tap(int country)
+        {
+            var globe = UnityEngine.Object.FindObjectOfType<GlobeInfo>();
+            var camera = UnityEngine.Object.FindObjectsOfType<Camera>().LastOrDefault(c => c.isActiveAndEnabled);
+            if (globe == null || camera == null || country < 0 || country >= globe.Tiles.Count)
+            {
+                Error($"tap: no country {country} on a globe in view");
+                return;
+            }
+            var p = (Vector2)camera.WorldToScreenPoint(globe.Tiles[country].Transform.position);
+            Input.AddTouch(new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Began, tapCount = 1 });
+            EngineLoop.Step(Step);
+            Input.AddTouch(new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Ended, tapCount = 1 });
+        }
+
+        // The open windows and groups: active UI controllers whose canvas is active.
+        public static IUiController[] OpenWindows() => UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+            .OfType<IUiController>().Where(c => c.Canvas != null && c.Canvas.gameObject.activeInHierarchy).ToArray();
+
+        private static void Click(string arg)
+        {
+            int slash = arg.IndexOf('/');
+            var window = slash < 0 ? null : OpenWindows().FirstOrDefault(w => Same(w.Id, arg[..slash]) || Same(w.Transform.name, arg[..slash]));
+            var target = window == null ? null : Find(window.Transform, arg[(slash + 1)..]);
+            if (target == null) Error($"click: no '{arg}' in an open window (see 'screen')");
+            else if (!ExecuteEvents.Click(target.gameObject)) Error($"click: '{arg}' took no click (inactive, blocked or not clickable)");
+        }
+
+        private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+
+        // A path below root (a/b/c), or a single name anywhere below it (active ones first).
+        private static Transform Find(Transform root, string path)
+        {
+            if (path.Contains('/')) return root.Find(path);
+            return root.GetComponentsInChildren<Transform>(true).Where(t => t != root && Same(t.name, path))
+                .OrderByDescending(t => t.gameObject.activeInHierarchy).FirstOrDefault();
+        }
+
+        private static string Path(Transform root, Transform t)
+        {
+            var name = t.name;
+            for (var p = t.parent; p != null && p != root; p = p.parent) name = p.name + "/" + name;
+            return name;
+        }
+
+        public static string Screen()
+        {
+            var sb = new StringBuilder();
+            var windows = OpenWindows();
+            if (windows.Length == 0) sb.AppendLine("(no open window)");
+            foreach (var w in windows)
+            {
+                sb.AppendLine($"[{w.Id}] {w.GetType().Name}");
+                var root = w.Transform;
+                var acts = root.GetComponentsInChildren<Component>().Where(c => c.transform != root && (c is Selectable || c is IPointerClickHandler))
+                    .GroupBy(c => c.gameObject).Select(g => Describe(root, g.Key)).ToList();
+                if (acts.Count > 0) sb.AppendLine("  act:  " + string.Join(", ", acts));
+                var texts = root.GetComponentsInChildren<TMP_Text>().Where(t => !string.IsNullOrWhiteSpace(t.text))
+                    .Select(t => $"{t.name}=\"{t.text.Replace("\n", " ")}\"").ToList();
+                if (texts.Count > 0) sb.AppendLine("  text: " + string.Join(", ", texts));
+            }
+            return sb.ToString();
+        }
+
+        private static string Describe(Transform root, GameObject go)
+        {
+            var name = Path(root, go.transform);
+            var s = go.GetComponent<Selectable>();
+            if (go.GetComponent<Toggle>() is Toggle t) name += t.isOn ? "[x]" : "[ ]";
+            if (go.GetComponent<Slider>() is Slider sl) name += "=" + sl.value.ToString("0.##", CultureInfo.InvariantCulture);
+            return s != null && !s.IsInteractable() ? name + "(off)" : name;
+        }
+    }
+}
