@@ -14,7 +14,7 @@ namespace Host
 {
     public static class Builder
     {
-        private const int MaxDepth = 3;
+        private const int MaxDepth = 4; // deep enough for a toggle's graphic in the menu's newsletter form, in its social hub
         private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static readonly Assembly Game = typeof(Evdarel.Application.BootstrapInstaller).Assembly;
         private static JObject _windows;
@@ -103,12 +103,23 @@ namespace Host
                                                           && !(f.GetValue(o) is Object v && v != null)))
                     f.SetValue(o, Make(f.FieldType, f.Name, owner, o, depth + 1));
             if (values != null && owner != null) AddChildren(owner, o, values);
+            // "links": GameObject fields that point at the object itself (".") or at a child by path ("_field": "a/b" or a list).
+            if (values?["links"] is JObject links && owner != null)
+                foreach (var (field, paths) in links)
+                {
+                    var gos = (paths is JArray a ? a.Select(p => (string)p) : new[] { (string)paths })
+                        .Select(p => p == "." ? owner : owner.transform.Find(p).gameObject).ToArray();
+                    var f = Fields(type).First(x => x.Name == field);
+                    f.SetValue(o, f.FieldType.IsArray ? gos : gos[0]);
+                }
+            // "active": false, an object the prefab keeps hidden until the code shows it.
+            if (values?["active"]?.Value<bool>() == false && owner != null) owner.SetActive(false);
         }
 
         // Host-only keys of a Windows.json entry: "children" (components under the object, one per item, e.g. the
         // superweapon items of a window) and "buttons" (child Buttons whose click calls a method of the object, as a
         // prefab's persistent onClick listener does: "Name": "Method" or "Method argument"; an existing child of that name
-        // keeps its Button).
+        // keeps its Button; "." is the object itself).
         private static void AddChildren(GameObject owner, Object target, JObject values)
         {
             if (values["children"] is JObject children)
@@ -125,7 +136,7 @@ namespace Host
             if (values["buttons"] is JObject buttons)
                 foreach (var (name, call) in buttons)
                 {
-                    var go = owner.transform.Find(name)?.gameObject ?? Child(owner.transform, name);
+                    var go = name == "." ? owner : owner.transform.Find(name)?.gameObject ?? Child(owner.transform, name);
                     if (go.GetComponent<UnityEngine.UI.Button>() == null) go.AddComponent<UnityEngine.UI.Button>();
                     var parts = ((string)call).Split(' ', 2);
                     // A button named after a GameObject field of the object is that field (a window's _nextButton).
@@ -212,10 +223,12 @@ namespace Host
                 if (depth > MaxDepth) return null;
                 var own = owner != null && t != typeof(Transform) && t != typeof(RectTransform) ? owner.GetComponent(t) : null;
                 if (own != null && !ReferenceEquals(own, holder)) return own;
+                // A canvas group fades and locks the object that holds it, so a prefab keeps it there.
+                if (t == typeof(CanvasGroup) && owner != null) return owner.AddComponent<CanvasGroup>();
                 // An installer's own components are scene objects the host made (Known); its other game components are prefabs.
                 bool asset = owner == null || name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0
                              || holder is Zenject.MonoInstaller && t.Assembly == Game;
-                var go = asset ? PrefabAssets.Create(name) : Child(owner.transform, name);
+                var go = asset ? PrefabAssets.Create(name, IsUi(t) ? new[] { typeof(RectTransform) } : Type.EmptyTypes) : Child(owner.transform, name);
                 return AddTo(go, t, depth);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(t))
@@ -234,6 +247,10 @@ namespace Host
             catch (MissingMethodException) { return null; }
         }
 
+        // A UI piece (a UI component, or one holding UI parts) is laid out by a RectTransform.
+        private static bool IsUi(Type t) => typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(t)
+            || Fields(t).Any(f => typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(Element(f.FieldType) ?? f.FieldType));
+
         // Abstract engine types a prefab holds as their usual concrete kind.
         private static Type Concrete(Type t) => !t.IsAbstract ? t
             : typeof(TMPro.TMP_Text).IsAssignableFrom(t) ? typeof(TMPro.TextMeshProUGUI)
@@ -243,10 +260,11 @@ namespace Host
         // CommandSelectable<Toggle>; then its data and placeholders.
         public static Component AddTo(GameObject go, Type t, int depth)
         {
-            var needs = t.GetCustomAttributes<RequireComponent>(true).SelectMany(r => new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                .Concat(Bases(t).Where(b => b.IsGenericType).SelectMany(b => b.GetGenericArguments()).Where(a => typeof(Component).IsAssignableFrom(a)));
-            foreach (var n in needs.Where(n => n != null && go.GetComponent(n) == null).Select(Concrete).Where(n => n != null).ToList())
-                go.AddComponent(n);
+            // The generic base's T first: a CommandToggle's Toggle is the Selectable it requires.
+            var needs = Bases(t).Where(b => b.IsGenericType).SelectMany(b => b.GetGenericArguments()).Where(a => typeof(Component).IsAssignableFrom(a))
+                .Concat(t.GetCustomAttributes<RequireComponent>(true).SelectMany(r => new[] { r.m_Type0, r.m_Type1, r.m_Type2 }));
+            foreach (var n in needs.Where(n => n != null).Select(Concrete).Where(n => n != null).ToList())
+                if (go.GetComponent(n) == null) go.AddComponent(n);
             var c = go.GetComponent(t) ?? go.AddComponent(t);
             Apply(c, depth);
             return c;
@@ -303,7 +321,7 @@ namespace Host
         {
             var m = Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .First(x => x.Name == Method && x.GetParameters().Length == (Argument == null ? 0 : 1));
-            m.Invoke(Target, Argument == null ? null : new object[] { Argument });
+            m.Invoke(Target, Argument == null ? null : new[] { Convert.ChangeType(Argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
         });
     }
 }

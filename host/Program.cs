@@ -1,5 +1,5 @@
 // The start: registers the game's scenes, loads SplashScene as Unity does, and runs frames at a fixed step, one
-// command of standard input at a time (key, tap, click, wait, screen, quit).
+// command of standard input at a time (key, tap, click, type, wait, screen, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -22,6 +22,24 @@ namespace Host
 
         public static int Main()
         {
+            var mail = Start();
+            string line;
+            while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null) Line(line);
+            // As the player does on quit (and at the end of the input): OnApplicationQuit, then every object destroyed.
+            if (!EngineLoop.QuitRequested)
+            {
+                Application.Quit();
+                EngineLoop.Step(Step);
+            }
+            EngineLoop.Reset();
+            mail?.Stop();
+            return 0;
+        }
+
+        // The game as Unity starts it: the mail list stand-in (unless MAILCHIMP_BASE_URL names a service), the scenes,
+        // SplashScene.
+        public static Mailchimp.MailchimpListServer Start()
+        {
             Mailchimp.MailchimpListServer mail = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("MAILCHIMP_BASE_URL")))
             {
@@ -32,23 +50,16 @@ namespace Host
             EngineLoop.BindToCurrentThread();
             Stage.RegisterAll();
             SceneManager.LoadScene(Evdarel.Game.Scenes.SplashScene);
-            string line;
-            while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
-            {
-                line = line.Trim();
-                if (line.Length == 0 || line.StartsWith("#")) continue;
-                Run(line);
-                EngineLoop.Step(Step);
-            }
-            // As the player does on quit (and at the end of the input): OnApplicationQuit, then every object destroyed.
-            if (!EngineLoop.QuitRequested)
-            {
-                Application.Quit();
-                EngineLoop.Step(Step);
-            }
-            EngineLoop.Reset();
-            mail?.Stop();
-            return 0;
+            return mail;
+        }
+
+        // One input line: its command, then a frame.
+        public static void Line(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return;
+            Run(line);
+            EngineLoop.Step(Step);
         }
 
         private static int FreePort()
@@ -77,8 +88,16 @@ namespace Host
                 case "click":
                     Click(arg);
                     break;
+                case "type":
+                    TypeText(arg);
+                    break;
                 case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
-                    for (int i = (int)Math.Round(seconds / Step); i > 1 && !EngineLoop.QuitRequested; i--) EngineLoop.Step(Step);
+                    // Frames run at once, but in real time while a web request waits for the outside to answer.
+                    for (int i = (int)Math.Round(seconds / Step); i > 1 && !EngineLoop.QuitRequested; i--)
+                    {
+                        if (UnityEngine.Networking.UnityWebRequest.InFlight > 0) System.Threading.Thread.Sleep((int)(Step * 1000));
+                        EngineLoop.Step(Step);
+                    }
                     break;
                 case "screen":
                     Console.Write(Screen());
@@ -87,7 +106,7 @@ namespace Host
                     Application.Quit();
                     break;
                 default:
-                    Error($"unknown command '{line}' (key <KeyCode>, tap <country id>, click <window>/<object>, wait <seconds>, screen, quit)");
+                    Error($"unknown command '{line}' (key <KeyCode>, tap <country id>, click <window>/<object>, type <window>/<field> <text>, wait <seconds>, screen, quit)");
                     break;
             }
         }
@@ -116,11 +135,36 @@ namespace Host
 
         private static void Click(string arg)
         {
-            int slash = arg.IndexOf('/');
-            var window = slash < 0 ? null : OpenWindows().FirstOrDefault(w => Same(w.Id, arg[..slash]) || Same(w.Transform.name, arg[..slash]));
-            var target = window == null ? null : Find(window.Transform, arg[(slash + 1)..]);
+            var target = Target(arg);
             if (target == null) Error($"click: no '{arg}' in an open window (see 'screen')");
-            else if (!ExecuteEvents.Click(target.gameObject)) Error($"click: '{arg}' took no click (inactive, blocked or not clickable)");
+            else if (target.GetComponent<Selectable>() is Selectable s && !s.IsInteractable() || !ExecuteEvents.Click(target.gameObject)) Error($"click: '{arg}' took no click (inactive, blocked or not clickable)");
+        }
+
+        // Keys typed into an input field: it takes the focus, gets the text, and loses the focus (end of edit).
+        private static void TypeText(string arg)
+        {
+            int space = arg.IndexOf(' ');
+            var field = space < 0 ? null : Target(arg[..space])?.GetComponent<TMP_InputField>();
+            if (field == null || !field.IsActive() || !field.IsInteractable())
+            {
+                Error($"type: no input field '{(space < 0 ? arg : arg[..space])}' in an open window (see 'screen')");
+                return;
+            }
+            EventSystem.current.SetSelectedGameObject(field.gameObject);
+            field.text = arg[(space + 1)..];
+            EventSystem.current.SetSelectedGameObject(null);
+        }
+
+        // <window>/<object>: an object in an open window (by id or name), or in an active scene object holding a
+        // component of that type name (UI outside the windows, e.g. SendLogsUI).
+        private static Transform Target(string arg)
+        {
+            int slash = arg.IndexOf('/');
+            if (slash < 0) return null;
+            var name = arg[..slash];
+            var root = OpenWindows().FirstOrDefault(w => Same(w.Id, name) || Same(w.Transform.name, name))?.Transform
+                       ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(m => Same(m.GetType().Name, name))?.transform;
+            return root == null ? null : Find(root, arg[(slash + 1)..]);
         }
 
         private static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
@@ -140,6 +184,10 @@ namespace Host
             return name;
         }
 
+        // A text's name, with its holder's when that is not the window (a key's button, a news headline).
+        private static string Label(Transform root, Transform t) =>
+            (t.parent == root || t.parent == null ? "" : t.parent.name.Replace("(Clone)", "") + "/") + t.name;
+
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -153,7 +201,7 @@ namespace Host
                     .GroupBy(c => c.gameObject).Select(g => Describe(root, g.Key)).ToList();
                 if (acts.Count > 0) sb.AppendLine("  act:  " + string.Join(", ", acts));
                 var texts = root.GetComponentsInChildren<TMP_Text>().Where(t => !string.IsNullOrWhiteSpace(t.text))
-                    .Select(t => $"{t.name}=\"{t.text.Replace("\n", " ")}\"").ToList();
+                    .Select(t => $"{Label(root, t.transform)}=\"{t.text.Replace("\n", " ")}\"").ToList();
                 if (texts.Count > 0) sb.AppendLine("  text: " + string.Join(", ", texts));
             }
             return sb.ToString();
@@ -165,7 +213,19 @@ namespace Host
             var s = go.GetComponent<Selectable>();
             if (go.GetComponent<Toggle>() is Toggle t) name += t.isOn ? "[x]" : "[ ]";
             if (go.GetComponent<Slider>() is Slider sl) name += "=" + sl.value.ToString("0.##", CultureInfo.InvariantCulture);
-            return s != null && !s.IsInteractable() ? name + "(off)" : name;
+            return s != null && !s.IsInteractable() || Blocked(go.transform) ? name + "(off)" : name;
+        }
+
+        // A canvas group above it that lets no click through (as ExecuteEvents.Click finds).
+        private static bool Blocked(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled)
+                {
+                    if (!g.blocksRaycasts) return true;
+                    if (g.ignoreParentGroups) break;
+                }
+            return false;
         }
     }
 }

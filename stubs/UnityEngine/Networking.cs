@@ -115,6 +115,10 @@ namespace UnityEngine.Networking
         public string GetResponseHeader(string name) => _responseHeaders != null && _responseHeaders.TryGetValue(name, out var v) ? v : null;
         public Dictionary<string, string> GetResponseHeaders() => _responseHeaders;
 
+        // Not in Unity's API: requests sent and not yet done, so a host can let real time pass while the outside answers.
+        public static int InFlight => _inFlight;
+        private static int _inFlight;
+
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var message = new HttpRequestMessage(new HttpMethod(method), url);
@@ -130,7 +134,8 @@ namespace UnityEngine.Networking
                     message.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
             _cts = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource();
-            var task = Task.Run(() => Send(message, _cts.Token));
+            Interlocked.Increment(ref _inFlight);
+            var task = Task.Run(() => Send(message, _cts.Token)).ContinueWith(t => { Interlocked.Decrement(ref _inFlight); return t.Result; });
             return new UnityWebRequestAsyncOperation(this, _ =>
             {
                 if (!task.IsCompleted) return false;

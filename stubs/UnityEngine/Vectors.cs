@@ -272,8 +272,9 @@ namespace UnityEngine
     [Serializable]
     public struct Vector2Int : IEquatable<Vector2Int>
     {
-        private int m_X;
-        private int m_Y;
+        // Unity's serializer reads and writes them as x and y.
+        [SerializeField, Newtonsoft.Json.JsonProperty("x")] private int m_X;
+        [SerializeField, Newtonsoft.Json.JsonProperty("y")] private int m_Y;
 
         public Vector2Int(int x, int y) { m_X = x; m_Y = y; }
 

@@ -54,7 +54,7 @@ namespace Tests.Start
 
         private static string Here([CallerFilePath] string file = "") => Path.GetDirectoryName(file);
 
-        private static T Resolve<T>() => Stage.Bootstrap.Container.Resolve<T>();
+        internal static T Resolve<T>() => Stage.Bootstrap.Container.Resolve<T>();
 
         [Fact]
         public void BootstrapInstallersResolveAndTheStartReachesTheMainMenu()
