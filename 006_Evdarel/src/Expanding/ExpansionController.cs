@@ -4,10 +4,12 @@ using Ralvevik.MVRP.Model;
 using Ralvevik.MVRP.Storage;
 using Evdarel.Countries;
 using Evdarel.Data;
+using Evdarel.Game;
 using Evdarel.GameActions;
 using Evdarel.Globe;
 using Evdarel.Nations;
 using Evdarel.Superpowers;
+using Evdarel.Utilities.Logging;
 using JetBrains.Annotations;
 using UniRx;
 
@@ -16,6 +18,7 @@ namespace Evdarel.Expanding
     /// <summary>
     /// A nation expands into a free neighbouring country over the Expansion Time (sped up by the
     /// ExpandMultiplier research) and its superpower claims the country when the action completes.
+    /// Expanding ends the chance of peace.
     /// </summary>
     [UsedImplicitly]
     public sealed class ExpansionController : IExpansionController, IDisposable
@@ -27,12 +30,14 @@ namespace Evdarel.Expanding
         private readonly INationsController _nationsController;
         private readonly ICountryController _countryController;
         private readonly IGlobeInfo _globe;
+        private readonly ISingletonStorage<IStateOfWar> _stateOfWar;
         private readonly float _expansionTime;
         private readonly DictionaryDisposable<IExpansion, IDisposable> _completions = new DictionaryDisposable<IExpansion, IDisposable>();
 
         public ExpansionController(IModelFactory<IExpansion, INation, IGameAction, int, int> expansionFactory,
             IEntitiesStorage<IExpansion> expansions, IEntitiesStorage<ISuperpower> superpowers, GameActionFactory actionFactory,
-            INationsController nationsController, ICountryController countryController, IGlobeInfo globe, StaticData staticData)
+            INationsController nationsController, ICountryController countryController, IGlobeInfo globe, StaticData staticData,
+            ISingletonStorage<IStateOfWar> stateOfWar)
         {
             _expansionFactory = expansionFactory.AssertNotNull();
             _expansions = expansions.AssertNotNull();
@@ -41,6 +46,7 @@ namespace Evdarel.Expanding
             _nationsController = nationsController.AssertNotNull();
             _countryController = countryController.AssertNotNull();
             _globe = globe.AssertNotNull();
+            _stateOfWar = stateOfWar.AssertNotNull();
             _expansionTime = staticData.AssertNotNull().ExpansionTime;
 
             // Expansions loaded from a save arrive through Added too, so they also complete.
@@ -63,6 +69,7 @@ namespace Evdarel.Expanding
             }
 
             _expansionFactory.Create(expandingNation, action, countryId, superpowerId);
+            _stateOfWar.Value.IsPeacePossible = false;
             return action;
         }
 
@@ -148,6 +155,7 @@ namespace Evdarel.Expanding
 
             power.Nations.Add(nation);
             nation.Disposing += disposed => power.Nations.Remove((INation) disposed);
+            BlindLog.Info($"{power.StaticData.Name} claims country {countryId}");
         }
 
         private ISuperpower GetPower(int id) => _superpowers.FirstOrDefault(s => s.StaticData.SuperpowerId == id);

@@ -106,6 +106,10 @@ namespace Evdarel.Research
                 return;
             }
 
+            // Before the buttons refresh the window, which reads its commands.
+            _view.StartResearchCommand = _commandFactory.Create();
+            _view.WatchAdsCommand      = _researchAdsProvider.CreateResearchAdsCommand();
+            _view.CancelCommand        = _cancelCommand;
             _researchJobStorage.Added    += OnResearchJobAdded;
             _researchJobStorage.Removed  += OnResearchJobRemoved;
             // Clears button state left from an earlier bind before the buttons are set up again.
@@ -166,9 +170,6 @@ namespace Evdarel.Research
                 }
             }
 
-            _view.StartResearchCommand = _commandFactory.Create();
-            _view.WatchAdsCommand      = _researchAdsProvider.CreateResearchAdsCommand();
-            _view.CancelCommand        = _cancelCommand;
             _hotkeyMonitor.RegisterCommand(HotkeyAction.Research, HotkeyGroup.Research, _cancelCommand);
             // Replays jobs that already existed before subscribing to Added, so progress shows for
             // research started before the window bound.

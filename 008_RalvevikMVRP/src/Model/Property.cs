@@ -34,10 +34,31 @@ namespace Ralvevik.MVRP.Model {
     }
 
     /// <summary>
-    /// A reference to another model.
+    /// A reference to another model; it becomes null when the referenced model is disposed.
     /// </summary>
     public class SingleModelProperty<T> : SingleProperty<T> where T : IModel {
-        public SingleModelProperty(T value = default) : base(value) { }
+        private T _watched;
+
+        public SingleModelProperty(T value = default) : base(value) {
+            this.Subscribe(Watch);
+        }
+
+        private void Watch(T model) {
+            if (_watched != null) {
+                _watched.Disposing -= OnDisposing;
+            }
+
+            _watched = model;
+            if (model != null) {
+                model.Disposing += OnDisposing;
+            }
+        }
+
+        private void OnDisposing(IModel model) {
+            if (ReferenceEquals(Value, model)) {
+                Value = default;
+            }
+        }
 
         /// <summary>
         /// Adds the referenced model, if any, to the models disposed along with the owner.

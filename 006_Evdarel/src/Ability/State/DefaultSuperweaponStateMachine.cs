@@ -201,9 +201,12 @@ namespace Evdarel.Ability.State
             var job = _researchJobsStorage.FirstOrDefault(r => r.SuperpowerId == ModifiedAbility.Owner && string.Compare(r.ResearchName, _researchName, StringComparison.OrdinalIgnoreCase) == 0);
             // Progress is zeroed before interrupting so the job does not keep partial research;
             // FirstOrDefault yields null if no matching job is stored.
-            job.Action.Progress = 0;
-            job.Action.Interrupt();
-            job.Dispose();
+            if (job != null)
+            {
+                job.Action.Progress = 0;
+                job.Action.Interrupt();
+                job.Dispose();
+            }
             ModifiedAbility.State = AbilityState.Unavailable;
         }
 
