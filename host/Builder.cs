@@ -56,6 +56,13 @@ namespace Host
             throw new MissingFieldException(target.GetType().Name, field);
         }
 
+        public static object Get(object target, string field)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(field, Declared) is FieldInfo f) return f.GetValue(target);
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+
         public static GameObject Child(Transform parent, string name)
         {
             var go = new GameObject(name);

@@ -133,8 +133,20 @@ namespace Host
         public static IUiController[] OpenWindows() => UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
             .OfType<IUiController>().Where(c => c.Canvas != null && c.Canvas.gameObject.activeInHierarchy).ToArray();
 
+        // The radial menu's open options (its buttons, by the action they hold).
+        private static Evdarel.UiImplementation.RadialUi.RadialUiButton[] RadialButtons() =>
+            UnityEngine.Object.FindObjectsOfType<Evdarel.UiImplementation.RadialUi.RadialUiButton>().Where(b => b.isActiveAndEnabled).ToArray();
+
         private static void Click(string arg)
         {
+            // Radial/<action>: the option's button, as its click event calls it.
+            if (arg.StartsWith("Radial/", StringComparison.OrdinalIgnoreCase))
+            {
+                var option = RadialButtons().FirstOrDefault(b => Same(b.HeldAction, arg[7..]));
+                if (option == null) Error($"click: no radial option '{arg[7..]}' (see 'screen')");
+                else option.OnClick();
+                return;
+            }
             var target = Target(arg);
             if (target == null) Error($"click: no '{arg}' in an open window (see 'screen')");
             else if (target.GetComponent<Selectable>() is Selectable s && !s.IsInteractable() || !ExecuteEvents.Click(target.gameObject)) Error($"click: '{arg}' took no click (inactive, blocked or not clickable)");
@@ -193,6 +205,8 @@ namespace Host
             var sb = new StringBuilder();
             var windows = OpenWindows();
             if (windows.Length == 0) sb.AppendLine("(no open window)");
+            var radial = RadialButtons();
+            if (radial.Length > 0) sb.AppendLine("[Radial] act: " + string.Join(", ", radial.Select(b => b.HeldAction)));
             foreach (var w in windows)
             {
                 sb.AppendLine($"[{w.Id}] {w.GetType().Name}");

@@ -119,13 +119,23 @@ namespace Host
             var (rig, camera) = CameraRig("MenuCamera");
             Builder.Known.AddRange(new UnityEngine.Object[]
             {
-                camera, rig.GetComponent<CameraData>(), rig.AddComponent<CameraBehaviour>(), rig.AddComponent<SuperpowerSelectionCamera>(), SuperpowerPositions()
+                camera, rig.GetComponent<CameraData>(), rig.AddComponent<CameraBehaviour>(), rig.AddComponent<SuperpowerSelectionCamera>(), SuperpowerPositions(),
+                MenuCameraDistance()
             });
             foreach (var t in new[] { typeof(CameraBehaviour), typeof(SuperpowerSelectionCamera), typeof(CameraRotateBehavior), typeof(CameraResetVerticalBehaviour), typeof(CameraZoomBehavior), typeof(CreditsCamera) })
                 Builder.Apply(rig.GetComponent(t) ?? rig.AddComponent(t), 0);
             Builder.Add<Evdarel.UiImplementation.ShowWindowOnStart>("ShowWindowOnStart");
             Finish(Context(Bootstrap.Container, typeof(Evdarel.Game.Session.GameSessionConfigInstaller), typeof(MenuCameraInstaller),
                 typeof(Evdarel.Development.Cheats.MainMenuCheatsInstaller)));
+        }
+
+        // The menu camera's distance from the globe's centre (MenuCameraDistance.json), shared by both scenes' cameras.
+        private static Evdarel.Data.ScriptableData.FloatScriptable MenuCameraDistance()
+        {
+            var distance = ScriptableObject.CreateInstance<Evdarel.Data.ScriptableData.FloatScriptable>();
+            distance.name = "MenuCameraDistance";
+            JsonUtility.FromJsonOverwrite(Builder.Data(distance.name).ToString(), distance);
+            return distance;
         }
 
         // Where the menu camera looks for each superpower: its capital's tile.
@@ -167,10 +177,11 @@ namespace Host
         {
             Builder.Known.Clear();
             var (rig, camera) = CameraRig("GameCamera");
-            Builder.Known.AddRange(new UnityEngine.Object[] { camera, rig.GetComponent<CameraData>(), rig.AddComponent<Evdarel.MelbeLor.InGameCamera.GameCameraController>() });
+            Builder.Known.AddRange(new UnityEngine.Object[] { camera, rig.GetComponent<CameraData>(), rig.AddComponent<Evdarel.MelbeLor.InGameCamera.GameCameraController>(), MenuCameraDistance() });
             foreach (var t in new[] { typeof(Evdarel.MelbeLor.InGameCamera.GameCameraController), typeof(Evdarel.MelbeLor.InGameCamera.ZoomInOutCameraBehaviour) })
                 Builder.Apply(rig.GetComponent(t) ?? rig.AddComponent(t), 0);
             UnityEngine.Object.Instantiate(Globe()).name = "Globe";
+            WeaponPrefabs();
             Builder.Known.Add(Cities());
             Builder.Known.Add(InputSettings());
             foreach (var t in new[] { typeof(Evdarel.CrossPromotion.GameEndCrossPromoAnimation), typeof(Evdarel.UiImplementation.RadialUi.RadialUiView) })
@@ -189,6 +200,11 @@ namespace Host
             Builder.Apply(baked, 0);
             ctx.ScriptableObjectInstallers.Add(baked);
             Finish(ctx);
+            // The charred-earth painter stamps one of its brush textures per impact: a blank one.
+            var nations = Installer<Evdarel.Nations.NationsInstaller>(ctx);
+            var charred = (Evdarel.VisualEffects.GlobeEffects.CharredEarthPainter.Settings)Builder.Get(nations, "_charredPainterSettings");
+            charred.RevealTextures = new Texture[] { new Texture2D() };
+            Builder.Set(nations, "_charredPainterSettings", charred);
         }
 
         // The globe input's physics masks: countries are the tiles' layer, the globe its sphere's.
@@ -272,6 +288,24 @@ namespace Host
             Builder.Apply(_globe.GetComponent<SuperpowersInfo>(), 0);
             Builder.Apply(_globe.GetComponent<Evdarel.Countries.DamageSystem.DamagePointMeshContainer>(), 0);
             return _globe;
+        }
+
+        // A blank Addressables prefab per weapon type and level (WeaponVisuals.json): the pool item and the views its
+        // presenters look for ("components", a host-only key).
+        private static void WeaponPrefabs()
+        {
+            foreach (var visual in Builder.Data(nameof(Evdarel.Rockets.Data.WeaponVisuals))["_visuals"])
+            foreach (var level in visual["_visualData"])
+            {
+                var guid = (string)level["_prefabReferences"]["m_AssetGUID"];
+                var prefab = PrefabAssets.Create(guid);
+                foreach (var name in ((string)visual["components"]).Split(' '))
+                    Builder.AddTo(prefab, typeof(Evdarel.Rockets.Data.WeaponVisuals).Assembly.GetTypes().Concat(typeof(Animator).Assembly.GetTypes()).First(t => t.Name == name), 1);
+                // Each launcher of a dome (IronDomeView's "sizes") turns by its animator, a child of its own.
+                foreach (var sam in prefab.GetComponentsInChildren<Evdarel.Superweapons.IronDome.SamView>(true))
+                    Builder.AddTo(Builder.Child(sam.transform, "Animator"), typeof(Evdarel.Superweapons.IronDome.SamAnimator), 1).gameObject.AddComponent<Animator>();
+                UnityEngine.AddressableAssets.Addressables.Register(guid, prefab);
+            }
         }
 
         // The physics layers of the country tiles and of the globe's sphere.

@@ -492,6 +492,7 @@ namespace Evdarel.Bots
                 }
 
                 INation nation = _nations.FirstOrDefault(n => n.Country.GraphId == nationPerception.Key);
+                if (nation == null) continue; // destroyed since the last perception tick
                 PossibleFirstStrike firstStrikeOpportunity = _actionsFactory.CreateFirstStrike(bot, nation);
                 // Candidates firing fewer rockets than required are rejected; among the rest the
                 // highest Overall wins, with ties going to the later one.

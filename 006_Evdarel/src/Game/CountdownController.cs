@@ -61,7 +61,7 @@ namespace Evdarel.Game
         {
             var stateOfWar = _stateOfWarStorage.Value;
 
-            stateOfWar.IsCeasefire = true;
+            stateOfWar.IsCeasefire = stateOfWar.RoundStartCountdown != 0;
 
             if (stateOfWar.RoundStartCountdown > 0)
             {

@@ -1,4 +1,5 @@
 using Ralvevik.BlindUtilities.DebugUtilities;
+using Evdarel.Diplomacy;
 using Evdarel.Hotkeys;
 using Evdarel.UiImplementation.Windows;
 using JetBrains.Annotations;
@@ -12,13 +13,15 @@ namespace Evdarel.Game
         private readonly GameWindow               _gameWindow;
         private readonly FastForwardToggleCommand.Factory _fastCommandFactory;
         private readonly HotkeyMonitor            _hotkeyMonitor;
+        private readonly DiplomacyCommand.Factory _diplomacyCommandFactory;
 
         public GameWindowSetup(GameWindow gameWindow, 
-            FastForwardToggleCommand.Factory fastCommandFactory, HotkeyMonitor hotkeyMonitor)
+            FastForwardToggleCommand.Factory fastCommandFactory, HotkeyMonitor hotkeyMonitor, DiplomacyCommand.Factory diplomacyCommandFactory)
         {
             _gameWindow       = gameWindow.AssertNotNull();
             _fastCommandFactory = fastCommandFactory.AssertNotNull();
             _hotkeyMonitor    = hotkeyMonitor.AssertNotNull();
+            _diplomacyCommandFactory = diplomacyCommandFactory.AssertNotNull();
         }
 
         public void Initialize()
@@ -30,6 +33,7 @@ namespace Evdarel.Game
             // Registered in the Game hotkey group, so the hotkey belongs with the in-match
             // bindings.
             _hotkeyMonitor.RegisterCommand(HotkeyAction.FastForward, HotkeyGroup.Game, fastForwardCommand);
+            _gameWindow.DiplomacyCommand = _diplomacyCommandFactory.Create();
         }
     }
 }

@@ -37,6 +37,7 @@ namespace Evdarel.Bots.Actions {
 		public INation Origin => null;
 
 		public void Perform() {
+			Evdarel.Utilities.Logging.BlindLog.Info($"A bot negotiates with power {_targetPower}");
 			_command.Execute(_targetPower);
 		}
 	}

@@ -109,6 +109,7 @@ namespace Evdarel.Bots.Actions
                 var activity = _researchController.StartResearch(_nation, _node.Id);
                 if (activity == null)
                     return;
+                Evdarel.Utilities.Logging.BlindLog.Info($"{_nation} researches {_node.Id}");
 
                 // Superweapon research does not occupy the nation, so the nation stays free for
                 // other actions.

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Host;
+using Mailchimp;
+using Tests.Libraries;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Jobs
+{
+    /// <summary>
+    /// The player's jobs inside a match, run as the host runs them: a match started from the menu, then input lines
+    /// through the game's windows and hotkeys, read back from the screen, the log and the saved files.
+    /// </summary>
+    [Collection(EngineCollection.NAME)]
+    public sealed class MatchFlowTests : IDisposable
+    {
+        private static readonly string[] NewMatch =
+        {
+            "wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton", "click SuperweaponSelectionWindow/Tsar",
+            "click SuperweaponSelectionWindow/Trident", "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back"
+        };
+
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "match-flow-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> _log = new List<string>();
+        private readonly MailchimpListServer _mail;
+
+        public MatchFlowTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
+            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
+            EngineLoop.Reset();
+            Application.logMessageReceived += OnLog;
+            _mail = Program.Start();
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            EngineLoop.Reset();
+            _mail.Stop();
+            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
+            Directory.Delete(_dataPath, true);
+        }
+
+        private void OnLog(string message, string stackTrace, LogType type) => _log.Add(type == LogType.Exception ? "[Exception] " + message : message);
+
+        private static string Play(params string[] lines)
+        {
+            foreach (var line in lines) Program.Line(line);
+            return Program.Screen();
+        }
+
+        private int Count(string text) => _log.Count(l => l.Contains(text));
+
+        // The player builds a silo (peace ends), fast-forwards and closes the tutorial slides as they come.
+        private static string WholeMatch()
+        {
+            Play(NewMatch);
+            Play("tap 0", "key C", "wait 1", "click Tutorial/Back", "key Space");
+            var screen = "";
+            for (int i = 0; i < 150 && !screen.Contains("[Ending]"); i++) screen = Play("wait 10", "click Tutorial/Back");
+            return screen;
+        }
+
+        [Fact]
+        public void AMatchFromTheMenuRunsWithItsBotsUntilTheEndingOpens()
+        {
+            var screen = WholeMatch();
+            Assert.Contains("[Ending] GameEndingWindow", screen);
+            Assert.True(Count("Nation 0 (owner: 0) built 1 Cruise") > 0);
+            foreach (var action in new[] { "claims country", "built", "researches", "negotiates", "hits countries" })
+                Assert.True(Count(action) > 0, action);
+            Assert.Equal(0, Count("[Exception]"));
+        }
+
+        [Fact]
+        public void TheEndingLeadsToTheMenuWithTheFirstMatchAchievementUnlocked()
+        {
+            Assert.Contains("[Ending]", WholeMatch());
+            Assert.Contains("_unlockText=\"11% unlocked\"", Play("click Ending/MainMenu", "wait 2"));
+            Assert.Contains("\"GamesPlayed\":\"1\"", File.ReadAllText(Path.Combine(_dataPath, "Progression.fs")));
+        }
+
+        [Fact]
+        public void PauseResumesAndFastForwardToggles()
+        {
+            Play(NewMatch);
+            Assert.StartsWith("[Pause] GamePauseWindow", Play("key Escape"));
+            Assert.StartsWith("[Game] GameWindow", Play("click Pause/Resume", "wait 1"));
+            Assert.Contains("_fastForwardToggle[x]", Play("key Space"));
+            Assert.Contains("_fastForwardToggle[ ]", Play("click Game/_fastForwardToggle"));
+        }
+
+        [Fact]
+        public void RestartReloadsTheMatchWithNewBots()
+        {
+            Play(NewMatch);
+            int bots = Count("Bot ");
+            Assert.Contains("_mainText=\"Restart the game?\"", Play("key Escape", "click Pause/Restart"));
+            Assert.StartsWith("[Game] GameWindow", Play("click Confirmation/Option1", "wait 2"));
+            Assert.Equal(2 * bots, Count("Bot "));
+        }
+
+        [Fact]
+        public void SaveAndQuitToTheMenuThenContinueTheSavedMatch()
+        {
+            Play(NewMatch);
+            Play("wait 5", "key Escape", "click Pause/Exit");
+            var menu = Play("click Confirmation/Option1", "wait 2");
+            Assert.Contains("[MainMenu]", menu);
+            Assert.Contains("_continueButton", menu);
+            Assert.True(File.Exists(Path.Combine(_dataPath, "GameSave.fs")));
+            Assert.StartsWith("[Game] GameWindow", Play("click Tutorial/Back", "click MainMenu/_continueButton", "wait 2"));
+            // The resumed match runs on: its bots research again.
+            int research = Count("researches");
+            Play("key Space", "wait 30");
+            Assert.True(Count("researches") > research);
+        }
+    }
+}
