@@ -88,6 +88,9 @@ namespace Host
                 case "click":
                     Click(arg);
                     break;
+                case "type" when arg.StartsWith("console "): // keys typed this frame (Input.inputString), e.g. into the cheats console
+                    Input.inputString = arg[8..];
+                    break;
                 case "type":
                     TypeText(arg);
                     break;

@@ -184,6 +184,7 @@ namespace Host
             WeaponPrefabs();
             Builder.Known.Add(Cities());
             Builder.Known.Add(InputSettings());
+            Builder.Known.Add(Builder.Add<Evdarel.Development.GameConsole>("GameConsole")); // the cheats console (Tab)
             foreach (var t in new[] { typeof(Evdarel.CrossPromotion.GameEndCrossPromoAnimation), typeof(Evdarel.UiImplementation.RadialUi.RadialUiView) })
             {
                 var go = new GameObject(t.Name, typeof(RectTransform), typeof(Canvas));

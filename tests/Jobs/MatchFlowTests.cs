@@ -32,6 +32,8 @@ namespace Tests.Jobs
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
             Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
             EngineLoop.Reset();
+            // The bots play by the engine's random numbers: one seed makes every run play the same match.
+            UnityEngine.Random.InitState(1);
             Application.logMessageReceived += OnLog;
             _mail = Program.Start();
         }

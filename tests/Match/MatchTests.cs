@@ -38,6 +38,7 @@ namespace Tests.Match
         {
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
             EngineLoop.Reset();
+            UnityEngine.Random.InitState(1);
             Stage.RegisterAll();
             SceneManager.LoadScene(Scenes.Bootstrap);
             Run(3f);

@@ -41,10 +41,12 @@ using Evdarel.Serialization;
 using Evdarel.SpatialTargetActions.Generated;
 using Evdarel.Superpowers;
 using Evdarel.Superweapons;
+using Evdarel.Superweapons.SolarLaser;
 using Evdarel.Superweapons.Trident;
 using Evdarel.Trajectories;
 using Evdarel.Tutorial;
 using Evdarel.Utilities;
+using Evdarel.VisualEffects.Utilities;
 using UnityEngine;
 using Zenject;
 
@@ -179,10 +181,15 @@ namespace Evdarel.Game
 
             Container.BindInterfacesAndSelfTo<WeaponViewRepository>().AsSingle();
             Container.BindInterfacesTo<RocketViewFactory>().AsSingle();
+            Container.BindInterfacesTo<MaterialReplacer>().AsSingle();
             // A pooled rocket view's own parts.
             Container.Bind<MonoDisposablePoolItem>().FromComponentSibling().WhenInjectedInto<RocketView>();
-            Container.Bind<IViewZombie>().FromComponentsInChildren(includeInactive: true).WhenInjectedInto<RocketView>();
+            Container.Bind<IViewZombie>().FromComponentsInChildren(includeInactive: true).WhenInjectedInto(typeof(RocketView), typeof(SolarLaserView));
             Container.Bind<ITearDownView>().FromComponentsInChildren(includeInactive: true).WhenInjectedInto<RocketView>();
+            // A superweapon view's own parts: its fade-out, its animator, its trails.
+            Container.Bind<IDisappearView>().FromComponentSibling().WhenInjectedInto(typeof(TridentView), typeof(SolarLaserView));
+            Container.Bind<Animator>().FromComponentInChildren().WhenInjectedInto<TridentView>();
+            Container.Bind<TrailRenderer>().FromComponentsInChildren(includeInactive: true).WhenInjectedInto<StealthView>();
         }
 
         private void BindSession()

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Evdarel.Rockets;
+using Evdarel.Rockets.View;
+using Host;
+using Mailchimp;
+using Tests.Libraries;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Tests.Jobs
+{
+    /// <summary>
+    /// The developer console's cheats, the hidden message a win reveals, and the superweapon views that fade their
+    /// renderers, run as the host runs them: a match as USA (Tsar and Trident), then input lines.
+    /// </summary>
+    [Collection(EngineCollection.NAME)]
+    public sealed class CheatsTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "cheats-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> _log = new List<string>();
+        private readonly MailchimpListServer _mail;
+
+        public CheatsTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
+            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
+            EngineLoop.Reset();
+            Application.logMessageReceived += OnLog;
+            _mail = Program.Start();
+            Play("wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton",
+                "click SuperweaponSelectionWindow/Tsar", "click SuperweaponSelectionWindow/Trident",
+                "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back");
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            EngineLoop.Reset();
+            _mail.Stop();
+            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
+            Directory.Delete(_dataPath, true);
+        }
+
+        private void OnLog(string message, string stackTrace, LogType type) => _log.Add(type == LogType.Exception ? "[Exception] " + message : message);
+
+        private static string Play(params string[] lines)
+        {
+            foreach (var line in lines) Program.Line(line);
+            return Program.Screen();
+        }
+
+        // Tab opens the console, the command is typed and entered, Tab closes it.
+        private static string Cheat(string command) => Play("key Tab", "type console " + command, "key Return", "key Tab");
+
+        private static T Game<T>() => UnityEngine.Object.FindObjectsOfType<SceneContext>()
+            .First(c => c.gameObject.scene.name == Evdarel.Game.Scenes.GameScene).Container.Resolve<T>();
+
+        [Fact]
+        public void ConsoleCheatsTypedIntoTheConsoleChangeTheMatch()
+        {
+            Assert.DoesNotContain("_superweapon2Button/_description=\"Ready to build\"", Program.Screen());
+            // Typed while the console is closed, the text goes nowhere.
+            Play("type console win", "key Return");
+            var screen = Cheat("research");
+            Assert.Contains("_superweapon1Button/_description=\"Ready to build\"", screen);
+            Assert.Contains("_superweapon2Button/_description=\"Ready to build\"", screen);
+            Assert.Contains("[Game] GameWindow", screen);
+        }
+
+        [Fact]
+        public void AWinRevealsALetterOfTheHiddenMessage()
+        {
+            var screen = Play("key Tab", "type console win", "key Return", "wait 2");
+            Assert.Contains("[Ending] GameEndingWindow", screen);
+            Assert.Contains("_hiddenMessageWidget/_letterText=\"r\"", screen);
+            Assert.Contains("_hiddenMessageWidget/_messageText=\"# ]{r#<%$ %#>$. {&$ ?</| ~!<<!<% >?}$ !] <?{ {? =/#|.\"", screen);
+            Assert.Contains("\"CharactersUnlocked\":\"1\"", File.ReadAllText(Path.Combine(_dataPath, "Progression.fs")));
+        }
+
+        [Fact]
+        public void SuperweaponViewsFadeThroughTheMaterialReplacer()
+        {
+            Cheat("research");
+            Cheat("turbo true");
+            Play("click Game/_superweapon2Button/_button", "wait 1", "click Game/_superweapon2Button/_button", "wait 0.5",
+                "tap 3", "wait 0.4", "tap 3", "wait 20");
+            Assert.Contains(_log, l => l.Contains("Trident_CHILD of power 0 hits countries 3"));
+
+            // The stealth bomber's view: a renderer turns to a see-through copy of its material, and back.
+            var views = Game<WeaponViewRepository>();
+            var bomber = views.Create(new WeaponTypeLevel(WeaponType.StealthBomber));
+            var material = new Material(Shader.Find("Standard"));
+            var renderer = new GameObject("Body").AddComponent<MeshRenderer>();
+            renderer.sharedMaterial = material;
+            renderer.transform.SetParent(bomber.transform);
+            bomber.GetComponent<StealthView>().Enter();
+            Play("wait 0.2");
+            Assert.Equal(3000, renderer.sharedMaterial.renderQueue);
+            bomber.GetComponent<StealthView>().Exit();
+            Play("wait 0.2");
+            Assert.Same(material, renderer.sharedMaterial);
+            // The solar laser's view fades out through its FadeOutView, then returns to its pool.
+            var laser = views.Create(new WeaponTypeLevel(WeaponType.SolarLaser_DUMMY));
+            laser.GetComponent<Evdarel.Superweapons.SolarLaser.SolarLaserView>().Disappear(laser);
+            Play("wait 1");
+            Assert.DoesNotContain(_log, l => l.StartsWith("[Exception]"));
+        }
+    }
+}
