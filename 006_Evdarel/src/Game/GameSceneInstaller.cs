@@ -172,6 +172,7 @@ namespace Evdarel.Game
             Container.BindInterfacesTo<QuadraticBezierDirectionalTrajectorization>().AsSingle();
             Container.BindMemoryPool<LineTrajectoryRenderer, TrajectoryRendererCollection.TrajectoryPool>()
                 .FromComponentInNewPrefab(_trajectoryRendererPrefab);
+            Container.Bind<LineRenderer>().FromComponentSibling().WhenInjectedInto<LineTrajectoryRenderer>();
             Container.Bind<ITrajectoryRenderer>().To<TrajectoryRendererCollection>().AsTransient();
             Container.BindMemoryPool<LineRenderer, MonoMemoryPool<LineRenderer>>()
                 .FromComponentInNewPrefab(_rangeLinePrefab).WhenInjectedInto<CircleRangeDrawer>();

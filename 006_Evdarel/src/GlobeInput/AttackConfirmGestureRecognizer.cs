@@ -13,7 +13,7 @@ namespace Evdarel.GlobeInput
 		#region Members
 
 		private float _startTime;
-		private bool _firstTouch;
+		private bool _firstTouch = true; // the first touch begins a gesture
 
 		#endregion
 

@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Linq;
+using Evdarel.Diplomacy;
+using Host;
+using Mailchimp;
+using Ralvevik.MVRP.Storage;
+using Tests.Libraries;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Tests.Jobs
+{
+    /// <summary>
+    /// The diplomacy window's jobs in a match as USA, run as the host runs them: pick a power, negotiate (talks over
+    /// time, then a pact), leave the pact, abort talks, close the window.
+    /// </summary>
+    [Collection(EngineCollection.NAME)]
+    public sealed class DiplomacyJobsTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "diplomacy-jobs-" + Guid.NewGuid().ToString("N"));
+        private readonly MailchimpListServer _mail;
+
+        public DiplomacyJobsTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
+            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
+            EngineLoop.Reset();
+            UnityEngine.Random.InitState(1);
+            _mail = Program.Start();
+            Play("wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton",
+                "click SuperweaponSelectionWindow/Tsar", "click SuperweaponSelectionWindow/HypersonicMissile",
+                "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back");
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            _mail.Stop();
+            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
+            Directory.Delete(_dataPath, true);
+        }
+
+        private static string Play(params string[] lines)
+        {
+            foreach (var line in lines) Program.Line(line);
+            return Program.Screen();
+        }
+
+        private static T Game<T>() where T : class, Ralvevik.MVRP.Model.IModel => UnityEngine.Object.FindObjectsOfType<SceneContext>()
+            .First(c => c.gameObject.scene.name == Evdarel.Game.Scenes.GameScene).Container.Resolve<ISingletonStorage<T>>().Value;
+
+        private static IWorldDiplomacy World() => Game<IWorldDiplomacy>();
+
+        // The local power (USA, id 0) in talks, in a pact.
+        private static bool InTalks() => World().TalksInProgress.Any(t => t.ParticipatingSuperpowers.Any(p => p.StaticData.SuperpowerId == 0));
+        private static bool InPact() => World().Treaties.Any(t => t.IsMember(0));
+
+        private static string Negotiate() => Play("click Game/_diplomacyButton", "wait 0.3", "click Diplomacy/_remotePlayerButtons0/_powerButton", "click Diplomacy/_actionButton", "wait 1");
+
+        [Fact]
+        public void TheWindowListsThePowersAndWaitsForAPick()
+        {
+            var screen = Play("click Game/_diplomacyButton", "wait 0.3");
+            Assert.Contains("_localPlayerPowerButton/_powerName=\"USA\"", screen);
+            Assert.Contains("_remotePlayerButtons0/_powerName=", screen);
+            Assert.Contains("_actionButton(off)", screen);
+        }
+
+        [Fact]
+        public void NegotiatingRunsTalksThenFormsAPact()
+        {
+            Assert.Contains("_negotiations/_abortButton", Negotiate());
+            Assert.True(InTalks());
+            Assert.Contains("_actionText=\"Leave the pact\"", Play("wait 10"));
+            Assert.False(InTalks());
+            Assert.True(InPact());
+        }
+
+        [Fact]
+        public void LeavingThePactEndsIt()
+        {
+            Negotiate();
+            Play("wait 10");
+            var screen = Play("click Diplomacy/_actionButton", "wait 0.5");
+            Assert.Contains("_actionText=\"Negotiate a pact\"", screen);
+            Assert.Contains("_header=\"Talks cancelled\"", screen);
+            Assert.False(InPact());
+        }
+
+        [Fact]
+        public void AbortingStopsTheTalks()
+        {
+            Negotiate();
+            var screen = Play("click Diplomacy/_negotiations/_abortButton", "wait 0.5");
+            Assert.DoesNotContain("_abortButton", screen);
+            Assert.False(InTalks());
+            Play("wait 10");
+            Assert.False(InPact());
+        }
+
+        [Fact]
+        public void BackClosesTheWindowAndAbortsTheTalks()
+        {
+            Negotiate();
+            var screen = Play("click Diplomacy/Back", "wait 0.5");
+            Assert.DoesNotContain("[Diplomacy]", screen);
+            Assert.Contains("[Game] GameWindow", screen);
+            Assert.False(InTalks());
+        }
+
+        // Scan: research 09_TN_7, then 09_TN_8 (TacticalHighlight), then the game window's scan button.
+        [Fact]
+        public void ScanRevealsForItsTimeAfterItsResearch()
+        {
+            foreach (var name in new[] { "09_TN_7", "09_TN_8" })
+                Play("tap 0", "wait 0.5", "click Radial/Research", "wait 0.3", "click Tutorial/Back", "click Research/" + name, "click Research/Start", "wait 21");
+            Assert.Contains("_tacticalHighlightButton/_description=\"Ready\"", Program.Screen());
+            Assert.Contains("_tacticalHighlightButton/_description=\"Cooling down\"", Play("click Game/_tacticalHighlightButton/_button", "wait 0.5"));
+            Assert.True(Game<Evdarel.Game.Session.IGameSession>().IsScanning);
+        }
+
+        // First strike: two Cruise rockets built make the arsenal big enough; tap a target, then confirm after 1 s.
+        [Fact]
+        public void FirstStrikeLaunchesFromEveryNation()
+        {
+            foreach (var country in new[] { "0", "1" })
+                Play("tap " + country, "wait 0.5", "click Radial/BuildCruise", "wait 0.3", "click Tutorial/Back");
+            Assert.Contains("_firstStrikeButton/_description=\"Ready\"", Play("wait 15"));
+            var screen = Play("click Game/_firstStrikeButton/_button", "wait 0.3", "tap 3", "wait 1.1", "tap 3", "wait 0.3");
+            Assert.Contains("_firstStrikeButton/_description=\"Cooling down\"", screen);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<SceneContext>().First(c => c.gameObject.scene.name == Evdarel.Game.Scenes.GameScene)
+                .Container.Resolve<IEntitiesStorage<Evdarel.Rockets.Offenders.IOffender>>().Entities, o => o.OwnerId == 0);
+        }
+    }
+}
