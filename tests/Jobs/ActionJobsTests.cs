@@ -21,39 +21,12 @@ namespace Tests.Jobs
     /// game's own windows, radial menu, hotkeys and taps, read back from the screen and the GameScene's state.
     /// </summary>
     [Collection(EngineCollection.NAME)]
-    public sealed class ActionJobsTests : IDisposable
+    public sealed class ActionJobsTests : HostRun
     {
-        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "action-jobs-" + Guid.NewGuid().ToString("N"));
-        private readonly MailchimpListServer _mail;
-
         public ActionJobsTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            EngineLoop.Reset();
-            UnityEngine.Random.InitState(1);
-            _mail = Program.Start();
-            Play("wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton",
-                "click SuperweaponSelectionWindow/Tsar", "click SuperweaponSelectionWindow/HypersonicMissile",
-                "click SuperweaponSelectionWindow/Ok", "wait 2");
+            NewMatch("HypersonicMissile", closeTutorial: false);
         }
-
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            _mail.Stop();
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            Directory.Delete(_dataPath, true);
-        }
-
-        private static string Play(params string[] lines)
-        {
-            foreach (var line in lines) Program.Line(line);
-            return Program.Screen();
-        }
-
-        private static T Game<T>() => UnityEngine.Object.FindObjectsOfType<SceneContext>()
-            .First(c => c.gameObject.scene.name == Evdarel.Game.Scenes.GameScene).Container.Resolve<T>();
 
         private static INation Nation(int country) => Game<INationsController>().GetNationByCountryId(country);
 

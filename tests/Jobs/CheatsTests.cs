@@ -18,46 +18,15 @@ namespace Tests.Jobs
     /// renderers, run as the host runs them: a match as USA (Tsar and Trident), then input lines.
     /// </summary>
     [Collection(EngineCollection.NAME)]
-    public sealed class CheatsTests : IDisposable
+    public sealed class CheatsTests : HostRun
     {
-        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "cheats-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> _log = new List<string>();
-        private readonly MailchimpListServer _mail;
-
         public CheatsTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            EngineLoop.Reset();
-            Application.logMessageReceived += OnLog;
-            _mail = Program.Start();
-            Play("wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton",
-                "click SuperweaponSelectionWindow/Tsar", "click SuperweaponSelectionWindow/Trident",
-                "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back");
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-            EngineLoop.Reset();
-            _mail.Stop();
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            Directory.Delete(_dataPath, true);
-        }
-
-        private void OnLog(string message, string stackTrace, LogType type) => _log.Add(type == LogType.Exception ? "[Exception] " + message : message);
-
-        private static string Play(params string[] lines)
-        {
-            foreach (var line in lines) Program.Line(line);
-            return Program.Screen();
+            NewMatch("Trident");
         }
 
         // Tab opens the console, the command is typed and entered, Tab closes it.
         private static string Cheat(string command) => Play("key Tab", "type console " + command, "key Return", "key Tab");
-
-        private static T Game<T>() => UnityEngine.Object.FindObjectsOfType<SceneContext>()
-            .First(c => c.gameObject.scene.name == Evdarel.Game.Scenes.GameScene).Container.Resolve<T>();
 
         [Fact]
         public void ConsoleCheatsTypedIntoTheConsoleChangeTheMatch()

@@ -17,41 +17,17 @@ namespace Tests.Jobs
     /// time, then a pact), leave the pact, abort talks, close the window.
     /// </summary>
     [Collection(EngineCollection.NAME)]
-    public sealed class DiplomacyJobsTests : IDisposable
+    public sealed class DiplomacyJobsTests : HostRun
     {
-        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "diplomacy-jobs-" + Guid.NewGuid().ToString("N"));
-        private readonly MailchimpListServer _mail;
-
         public DiplomacyJobsTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            EngineLoop.Reset();
-            UnityEngine.Random.InitState(1);
-            _mail = Program.Start();
-            Play("wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton",
-                "click SuperweaponSelectionWindow/Tsar", "click SuperweaponSelectionWindow/HypersonicMissile",
-                "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back");
+            NewMatch("HypersonicMissile");
         }
 
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            _mail.Stop();
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            Directory.Delete(_dataPath, true);
-        }
-
-        private static string Play(params string[] lines)
-        {
-            foreach (var line in lines) Program.Line(line);
-            return Program.Screen();
-        }
-
-        private static T Game<T>() where T : class, Ralvevik.MVRP.Model.IModel => UnityEngine.Object.FindObjectsOfType<SceneContext>()
+        private static T Singleton<T>() where T : class, Ralvevik.MVRP.Model.IModel => UnityEngine.Object.FindObjectsOfType<SceneContext>()
             .First(c => c.gameObject.scene.name == Evdarel.Game.Scenes.GameScene).Container.Resolve<ISingletonStorage<T>>().Value;
 
-        private static IWorldDiplomacy World() => Game<IWorldDiplomacy>();
+        private static IWorldDiplomacy World() => Singleton<IWorldDiplomacy>();
 
         // The local power (USA, id 0) in talks, in a pact.
         private static bool InTalks() => World().TalksInProgress.Any(t => t.ParticipatingSuperpowers.Any(p => p.StaticData.SuperpowerId == 0));
@@ -118,7 +94,7 @@ namespace Tests.Jobs
                 Play("tap 0", "wait 0.5", "click Radial/Research", "wait 0.3", "click Tutorial/Back", "click Research/" + name, "click Research/Start", "wait 21");
             Assert.Contains("_tacticalHighlightButton/_description=\"Ready\"", Program.Screen());
             Assert.Contains("_tacticalHighlightButton/_description=\"Cooling down\"", Play("click Game/_tacticalHighlightButton/_button", "wait 0.5"));
-            Assert.True(Game<Evdarel.Game.Session.IGameSession>().IsScanning);
+            Assert.True(Singleton<Evdarel.Game.Session.IGameSession>().IsScanning);
         }
 
         // First strike: two Cruise rockets built make the arsenal big enough; tap a target, then confirm after 1 s.

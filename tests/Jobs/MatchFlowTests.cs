@@ -15,52 +15,12 @@ namespace Tests.Jobs
     /// through the game's windows and hotkeys, read back from the screen, the log and the saved files.
     /// </summary>
     [Collection(EngineCollection.NAME)]
-    public sealed class MatchFlowTests : IDisposable
+    public sealed class MatchFlowTests : HostRun
     {
-        private static readonly string[] NewMatch =
-        {
-            "wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/_continueButton", "click SuperweaponSelectionWindow/Tsar",
-            "click SuperweaponSelectionWindow/Trident", "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back"
-        };
-
-        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "match-flow-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> _log = new List<string>();
-        private readonly MailchimpListServer _mail;
-
-        public MatchFlowTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            EngineLoop.Reset();
-            // The bots play by the engine's random numbers: one seed makes every run play the same match.
-            UnityEngine.Random.InitState(1);
-            Application.logMessageReceived += OnLog;
-            _mail = Program.Start();
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-            EngineLoop.Reset();
-            _mail.Stop();
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            Directory.Delete(_dataPath, true);
-        }
-
-        private void OnLog(string message, string stackTrace, LogType type) => _log.Add(type == LogType.Exception ? "[Exception] " + message : message);
-
-        private static string Play(params string[] lines)
-        {
-            foreach (var line in lines) Program.Line(line);
-            return Program.Screen();
-        }
-
-        private int Count(string text) => _log.Count(l => l.Contains(text));
-
         // The player builds a silo (peace ends), fast-forwards and closes the tutorial slides as they come.
         private static string WholeMatch()
         {
-            Play(NewMatch);
+            NewMatch("Trident");
             Play("tap 0", "key C", "wait 1", "click Tutorial/Back", "key Space");
             var screen = "";
             for (int i = 0; i < 150 && !screen.Contains("[Ending]"); i++) screen = Play("wait 10", "click Tutorial/Back");
@@ -89,7 +49,7 @@ namespace Tests.Jobs
         [Fact]
         public void PauseResumesAndFastForwardToggles()
         {
-            Play(NewMatch);
+            NewMatch("Trident");
             Assert.StartsWith("[Pause] GamePauseWindow", Play("key Escape"));
             Assert.StartsWith("[Game] GameWindow", Play("click Pause/Resume", "wait 1"));
             Assert.Contains("_fastForwardToggle[x]", Play("key Space"));
@@ -99,7 +59,7 @@ namespace Tests.Jobs
         [Fact]
         public void RestartReloadsTheMatchWithNewBots()
         {
-            Play(NewMatch);
+            NewMatch("Trident");
             int bots = Count("Bot ");
             Assert.Contains("_mainText=\"Restart the game?\"", Play("key Escape", "click Pause/Restart"));
             Assert.StartsWith("[Game] GameWindow", Play("click Confirmation/Option1", "wait 2"));
@@ -109,7 +69,7 @@ namespace Tests.Jobs
         [Fact]
         public void SaveAndQuitToTheMenuThenContinueTheSavedMatch()
         {
-            Play(NewMatch);
+            NewMatch("Trident");
             Play("wait 5", "key Escape", "click Pause/Exit");
             var menu = Play("click Confirmation/Option1", "wait 2");
             Assert.Contains("[MainMenu]", menu);

@@ -23,38 +23,14 @@ namespace Tests.Jobs
     /// lines (click, type, key, wait) through the game's own windows, read back from the screen and the game's state.
     /// </summary>
     [Collection(EngineCollection.NAME)]
-    public sealed class MenuJobsTests : IDisposable
+    public sealed class MenuJobsTests : HostRun
     {
         private const string Menu = "wait 4";
-        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "menu-jobs-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> _log = new List<string>();
-        private readonly MailchimpListServer _mail;
 
-        public MenuJobsTests()
+        public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", _dataPath);
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            EngineLoop.Reset();
-            Application.logMessageReceived += OnLog;
-            _mail = Program.Start();
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-            EngineLoop.Reset();
             LocalizationManager.CurrentLanguageCode = "en";
-            _mail.Stop();
-            Environment.SetEnvironmentVariable("MAILCHIMP_BASE_URL", null);
-            Directory.Delete(_dataPath, true);
-        }
-
-        private void OnLog(string message, string stackTrace, LogType type) => _log.Add(message);
-
-        private static string Play(params string[] lines)
-        {
-            foreach (var line in lines) Program.Line(line);
-            return Program.Screen();
+            base.Dispose();
         }
 
         private static T Get<T>() => StartTests.Resolve<T>();
