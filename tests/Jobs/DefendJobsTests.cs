@@ -1,0 +1,47 @@
+using System.Linq;
+using Evdarel.Rockets.Defenders;
+using Ralvevik.MVRP.Storage;
+using Tests.Libraries;
+using Xunit;
+
+namespace Tests.Jobs
+{
+    /// <summary>
+    /// Defence against a bot's rockets: the player's first act (a Cruise silo) ends the peace, Russia launches an IRBM at
+    /// Canada (1) after 17 s (0.8 of its flight at 21 s); Canada holds the defender that reaches it.
+    /// </summary>
+    [Collection(EngineCollection.NAME)]
+    public sealed class DefendJobsTests : HostRun
+    {
+        public DefendJobsTests()
+        {
+            NewMatch("HypersonicMissile");
+        }
+
+        private static int Defenders() => Game<IEntitiesStorage<IDefender>>().Entities.Count(d => d.Action.Owner == 0);
+
+        private static void War(int seconds, string cheat = null)
+        {
+            Play("tap 0", "wait 0.5", "key C", "wait 1", "click Tutorial/Back", "key Space");
+            if (cheat != null) Play("key Tab", "type console " + cheat, "key Return", "key Tab");
+            for (var t = 0; t < seconds; t++) Play("wait 1", "click Tutorial/Back");
+        }
+
+        [Fact]
+        public void QuickDefendInterceptsAnIncomingRocket()
+        {
+            War(21);
+            Assert.Equal(0, Defenders());
+            Assert.Contains("[Radial] act: Attack, BuildCruise, BuildIRBM, Deconstruct, Defend, Research", Play("tap 1", "wait 0.5"));
+            Play("click Radial/Defend", "wait 0.3");
+            Assert.Equal(1, Defenders());
+        }
+
+        [Fact]
+        public void AutoDefenceInterceptsWithoutInput()
+        {
+            War(22, "research");
+            Assert.Equal(1, Defenders());
+        }
+    }
+}
