@@ -199,7 +199,7 @@ namespace Tests.Jobs
             screen = Play("click SuperpowerSelectionWindow/_continueButton", "click SuperweaponSelectionWindow/Tsar",
                 "click SuperweaponSelectionWindow/HypersonicMissile", "wait 0.5");
             Assert.Contains("_nameText=\"Hypersonic missile\"", screen);
-            Assert.Contains("Infiltrators(off)", screen);
+            Assert.Contains("KaliStorm(off)", screen);
             Play("click SuperweaponSelectionWindow/Ok", "wait 0.3");
             var match = Get<ISingletonStorage<ISession>>().Value.GameSessionDescription;
             Assert.Equal((1, true, 3), (match.SelectedSuperpower, match.HardcoreMode, match.BotsSetup.Length));
