@@ -85,6 +85,9 @@ namespace Host
                 case "tap" when int.TryParse(arg, out int country):
                     Tap(country);
                     break;
+                case "tap" when arg == "rocket":
+                    TapRocket();
+                    break;
                 case "click":
                     Click(arg);
                     break;
@@ -109,7 +112,7 @@ namespace Host
                     Application.Quit();
                     break;
                 default:
-                    Error($"unknown command '{line}' (key <KeyCode>, tap <country id>, click <window>/<object>, type <window>/<field> <text>, wait <seconds>, screen, quit)");
+                    Error($"unknown command '{line}' (key <KeyCode>, tap <country id> | rocket, click <window>/<object>, type <window>/<field> <text>, wait <seconds>, screen, quit)");
                     break;
             }
         }
@@ -120,13 +123,32 @@ namespace Host
         private static void Tap(int country)
         {
             var globe = UnityEngine.Object.FindObjectOfType<GlobeInfo>();
-            var camera = UnityEngine.Object.FindObjectsOfType<Camera>().LastOrDefault(c => c.isActiveAndEnabled);
-            if (globe == null || camera == null || country < 0 || country >= globe.Tiles.Count)
+            if (globe == null || country < 0 || country >= globe.Tiles.Count)
             {
                 Error($"tap: no country {country} on a globe in view");
                 return;
             }
-            var p = (Vector2)camera.WorldToScreenPoint(globe.Tiles[country].Transform.position);
+            TapAt(globe.Tiles[country].Transform.position);
+        }
+
+        // A touch on the first rocket in flight that shows its defend marker (one the selected nations can intercept).
+        private static void TapRocket()
+        {
+            var rocket = UnityEngine.Object.FindObjectsOfType<Evdarel.Rockets.View.RocketView>()
+                .FirstOrDefault(r => ((GameObject)Builder.Get(r, "_defendTarget")).activeSelf);
+            if (rocket == null) Error("tap: no rocket with a defend marker");
+            else TapAt(rocket.transform.position);
+        }
+
+        private static void TapAt(Vector3 position)
+        {
+            var camera = UnityEngine.Object.FindObjectsOfType<Camera>().LastOrDefault(c => c.isActiveAndEnabled);
+            if (camera == null)
+            {
+                Error("tap: no camera in view");
+                return;
+            }
+            var p = (Vector2)camera.WorldToScreenPoint(position);
             Input.AddTouch(new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Began, tapCount = 1 });
             EngineLoop.Step(Step);
             Input.AddTouch(new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Ended, tapCount = 1 });

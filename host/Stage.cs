@@ -212,7 +212,7 @@ namespace Host
         private static Evdarel.GlobeInput.ContextualInputSettings InputSettings()
         {
             var settings = ScriptableObject.CreateInstance<Evdarel.GlobeInput.ContextualInputSettings>();
-            Builder.Set(settings, "_clickableMask", (LayerMask)(1 << CountryLayer | 1 << GlobeLayer));
+            Builder.Set(settings, "_clickableMask", (LayerMask)(1 << CountryLayer | 1 << GlobeLayer | 1 << RocketLayer));
             Builder.Set(settings, "_sphereCastRadius", 0.05f);
             var pair = typeof(Evdarel.GlobeInput.ContextualInputSettings).GetNestedType("ConstraintMaskPair", System.Reflection.BindingFlags.NonPublic);
             var pairs = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(pair));
@@ -305,11 +305,17 @@ namespace Host
                 // Each launcher of a dome (IronDomeView's "sizes") turns by its animator, a child of its own.
                 foreach (var sam in prefab.GetComponentsInChildren<Evdarel.Superweapons.IronDome.SamView>(true))
                     Builder.AddTo(Builder.Child(sam.transform, "Animator"), typeof(Evdarel.Superweapons.IronDome.SamAnimator), 1).gameObject.AddComponent<Animator>();
+                // A rocket in flight can be tapped (manual defence): a small collider on the rockets' layer.
+                if (prefab.GetComponent<Evdarel.Rockets.View.RocketView>() != null)
+                {
+                    prefab.layer = RocketLayer;
+                    prefab.AddComponent<SphereCollider>().radius = 0.2f;
+                }
                 UnityEngine.AddressableAssets.Addressables.Register(guid, prefab);
             }
         }
 
-        // The physics layers of the country tiles and of the globe's sphere.
-        private const int CountryLayer = 8, GlobeLayer = 9;
+        // The physics layers of the country tiles, of the globe's sphere and of the rockets.
+        private const int CountryLayer = 8, GlobeLayer = 9, RocketLayer = 10;
     }
 }

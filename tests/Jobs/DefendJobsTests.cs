@@ -38,6 +38,14 @@ namespace Tests.Jobs
         }
 
         [Fact]
+        public void ManualDefendInterceptsTheTappedRocket()
+        {
+            War(21);
+            Play("tap 1", "wait 0.5", "click Radial/Attack", "click Tutorial/Back", "tap rocket", "wait 0.3");
+            Assert.Equal(1, Defenders());
+        }
+
+        [Fact]
         public void AutoDefenceInterceptsWithoutInput()
         {
             War(22, "research");

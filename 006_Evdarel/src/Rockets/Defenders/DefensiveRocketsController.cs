@@ -10,6 +10,7 @@ using Evdarel.Rockets.Data;
 using Evdarel.Rockets.Offenders;
 using Evdarel.Superpowers;
 using Evdarel.Trajectories;
+using Evdarel.Utilities.Logging;
 using JetBrains.Annotations;
 using UnityEngine;
 
@@ -76,6 +77,7 @@ namespace Evdarel.Rockets.Defenders
             // Creating the model is what puts the interceptor in the game; the returned action
             // drives its progress.
             _defendersFactory.Create(initializationData);
+            BlindLog.Info($"{defenderData.Type} of power {superpowerId} intercepts {target.OffenderData.Type} of power {target.OwnerId}");
             return action;
         }
 
