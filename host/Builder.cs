@@ -110,14 +110,15 @@ namespace Host
                                                           && !(f.GetValue(o) is Object v && v != null)))
                     f.SetValue(o, Make(f.FieldType, f.Name, owner, o, depth + 1));
             if (values != null && owner != null) AddChildren(owner, o, values);
-            // "links": GameObject fields that point at the object itself (".") or at a child by path ("_field": "a/b" or a list).
+            // "links": GameObject fields that point at the object itself (".") or at a child by path ("_field": "a/b" or a list);
+            // a component field gets that component on the child (a text's reveal on the text itself).
             if (values?["links"] is JObject links && owner != null)
                 foreach (var (field, paths) in links)
                 {
                     var gos = (paths is JArray a ? a.Select(p => (string)p) : new[] { (string)paths })
                         .Select(p => p == "." ? owner : owner.transform.Find(p).gameObject).ToArray();
                     var f = Fields(type).First(x => x.Name == field);
-                    f.SetValue(o, f.FieldType.IsArray ? gos : gos[0]);
+                    f.SetValue(o, typeof(Component).IsAssignableFrom(f.FieldType) ? AddTo(gos[0], f.FieldType, depth + 1) : f.FieldType.IsArray ? gos : gos[0]);
                 }
             // "active": false, an object the prefab keeps hidden until the code shows it.
             if (values?["active"]?.Value<bool>() == false && owner != null) owner.SetActive(false);

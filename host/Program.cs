@@ -239,7 +239,7 @@ namespace Host
                 var acts = root.GetComponentsInChildren<Component>().Where(c => c.transform != root && (c is Selectable || c is IPointerClickHandler))
                     .GroupBy(c => c.gameObject).Select(g => Describe(root, g.Key)).ToList();
                 if (acts.Count > 0) sb.AppendLine("  act:  " + string.Join(", ", acts));
-                var texts = root.GetComponentsInChildren<TMP_Text>().Where(t => !string.IsNullOrWhiteSpace(t.text))
+                var texts = root.GetComponentsInChildren<TMP_Text>().Where(t => !string.IsNullOrWhiteSpace(t.text) && !Faded(t.transform))
                     .Select(t => $"{Label(root, t.transform)}=\"{t.text.Replace("\n", " ")}\"").ToList();
                 if (texts.Count > 0) sb.AppendLine("  text: " + string.Join(", ", texts));
             }
@@ -253,6 +253,18 @@ namespace Host
             if (go.GetComponent<Toggle>() is Toggle t) name += t.isOn ? "[x]" : "[ ]";
             if (go.GetComponent<Slider>() is Slider sl) name += "=" + sl.value.ToString("0.##", CultureInfo.InvariantCulture);
             return s != null && !s.IsInteractable() || Blocked(go.transform) ? name + "(off)" : name;
+        }
+
+        // A canvas group above it faded out: its texts are not seen.
+        private static bool Faded(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled)
+                {
+                    if (g.alpha <= 0f) return true;
+                    if (g.ignoreParentGroups) break;
+                }
+            return false;
         }
 
         // A canvas group above it that lets no click through (as ExecuteEvents.Click finds).

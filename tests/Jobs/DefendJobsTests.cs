@@ -20,11 +20,14 @@ namespace Tests.Jobs
 
         private static int Defenders() => Game<IEntitiesStorage<IDefender>>().Entities.Count(d => d.Action.Owner == 0);
 
-        private static void War(int seconds, string cheat = null)
+        // The screens seen on the way, one a second.
+        private static string War(int seconds, string cheat = null)
         {
             Play("tap 0", "wait 0.5", "key C", "wait 1", "click Tutorial/Back", "key Space");
             if (cheat != null) Play("key Tab", "type console " + cheat, "key Return", "key Tab");
-            for (var t = 0; t < seconds; t++) Play("wait 1", "click Tutorial/Back");
+            var screens = "";
+            for (var t = 0; t < seconds; t++) screens += Play("wait 1", "click Tutorial/Back");
+            return screens;
         }
 
         [Fact]
@@ -46,9 +49,10 @@ namespace Tests.Jobs
         }
 
         [Fact]
-        public void AutoDefenceInterceptsWithoutInput()
+        public void AutoDefenceWarnsAndInterceptsWithoutInput()
         {
-            War(22, "research");
+            var screens = War(22, "research");
+            Assert.Contains("_regularAnnouncement/_header=\"Warning\", _regularAnnouncement/_content=\"A rocket is about to hit!\"", screens);
             Assert.Equal(1, Defenders());
         }
     }
