@@ -256,24 +256,18 @@ namespace Host
         }
 
         // A canvas group above it faded out: its texts are not seen.
-        private static bool Faded(Transform t)
-        {
-            for (; t != null; t = t.parent)
-                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled)
-                {
-                    if (g.alpha <= 0f) return true;
-                    if (g.ignoreParentGroups) break;
-                }
-            return false;
-        }
+        private static bool Faded(Transform t) => InGroup(t, g => g.alpha <= 0f);
 
         // A canvas group above it that lets no click through (as ExecuteEvents.Click finds).
-        private static bool Blocked(Transform t)
+        private static bool Blocked(Transform t) => InGroup(t, g => !g.blocksRaycasts);
+
+        // Whether an enabled canvas group above it, up to one that ignores its parents, holds the test.
+        private static bool InGroup(Transform t, Func<CanvasGroup, bool> test)
         {
             for (; t != null; t = t.parent)
                 if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled)
                 {
-                    if (!g.blocksRaycasts) return true;
+                    if (test(g)) return true;
                     if (g.ignoreParentGroups) break;
                 }
             return false;
