@@ -25,9 +25,6 @@ namespace Tests.Jobs
             NewMatch("Trident");
         }
 
-        // Tab opens the console, the command is typed and entered, Tab closes it.
-        private static string Cheat(string command) => Play("key Tab", "type console " + command, "key Return", "key Tab");
-
         [Fact]
         public void ConsoleCheatsTypedIntoTheConsoleChangeTheMatch()
         {

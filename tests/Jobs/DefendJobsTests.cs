@@ -24,7 +24,7 @@ namespace Tests.Jobs
         private static string War(int seconds, string cheat = null)
         {
             Play("tap 0", "wait 0.5", "key C", "wait 1", "click Tutorial/Back", "key Space");
-            if (cheat != null) Play("key Tab", "type console " + cheat, "key Return", "key Tab");
+            if (cheat != null) Cheat(cheat);
             var screens = "";
             for (var t = 0; t < seconds; t++) screens += Play("wait 1", "click Tutorial/Back");
             return screens;

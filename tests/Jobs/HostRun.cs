@@ -47,6 +47,9 @@ namespace Tests.Jobs
             return Program.Screen();
         }
 
+        // Tab opens the console, the command is typed and entered, Tab closes it.
+        protected static string Cheat(string command) => Play("key Tab", "type console " + command, "key Return", "key Tab");
+
         protected int Count(string text) => _log.Count(l => l.Contains(text));
 
         protected static T Game<T>() => UnityEngine.Object.FindObjectsOfType<SceneContext>()

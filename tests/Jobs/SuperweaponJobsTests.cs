@@ -16,8 +16,6 @@ namespace Tests.Jobs
     [Collection(EngineCollection.NAME)]
     public sealed class SuperweaponJobsTests : HostRun
     {
-        private static void Cheat(string command) => Play("key Tab", "type console " + command, "key Return", "key Tab");
-
         // The turbo cheat shortens every action; the solar laser's damage ticks need its real attack time.
         private static void Fire(int country, bool turbo = true)
         {
