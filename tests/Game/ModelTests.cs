@@ -100,6 +100,9 @@ namespace Tests.Game
         {
             var options = new PlayerPrefsOptionsContainer();
             var consent = options.AnalyticsActive;
+            var adjust = new List<string>();
+            Application.LogCallback log = (message, _, _) => { if (message.StartsWith("[Adjust] event")) adjust.Add(message); };
+            Application.logMessageReceived += log;
             try
             {
                 options.AnalyticsActive = false;
@@ -107,19 +110,27 @@ namespace Tests.Game
                 var container = new DiContainer();
                 container.Bind<IOptionsContainer>().FromInstance(options);
                 container.Bind<IAnalyticsHandler>().FromInstance(recorder);
-                UiRig.Install<AnalyticsInstaller>(container,
-                    ("_adjustTokenData", ScriptableObject.CreateInstance<Evdarel.Analytics.AdjustAnalytics.AdjustTokenData>()));
+                var tokens = ScriptableObject.CreateInstance<Evdarel.Analytics.AdjustAnalytics.AdjustTokenData>();
+                JsonUtility.FromJsonOverwrite("{\"_appToken\":\"app\",\"_tokens\":[{\"EventID\":5,\"Token\":{\"_eventToken\":\"research\"}}," +
+                    "{\"EventID\":1,\"Token\":{\"_eventToken\":\"end\",\"_superpowerTokens\":[\"a\",\"b\",\"end-china\"]}}]}", tokens);
+                UiRig.Install<AnalyticsInstaller>(container, ("_adjustTokenData", tokens));
 
                 var analytics = container.Resolve<AnalyticsManager>();
+                analytics.TriggerEvent(AnalyticsEventID.Research);
                 analytics.SetAnalyticsActive(true);
                 analytics.TriggerEvent(AnalyticsEventID.Research);
                 var description = new GameSessionDescription(new GameSessionConfigModel(1, 1, new List<WeaponType>(), new List<int>())) { SelectedSuperpower = 2 };
                 analytics.TriggerGameOverEvent(default, description);
+                analytics.SetAnalyticsActive(false);
+                analytics.TriggerEvent(AnalyticsEventID.Research);
 
-                Assert.Equal(new[] { "optOut:True", "stop", "optOut:False", "start", "Research", "MatchEnd:2" }, recorder.Log);
+                Assert.Equal(new[] { "optOut:True", "stop", "Research", "optOut:False", "start", "Research", "MatchEnd:2", "optOut:True", "stop", "Research" }, recorder.Log);
+                // Adjust gets the events of its active session only, a game's with its superpower's token.
+                Assert.Equal(new[] { "[Adjust] event research", "[Adjust] event end", "[Adjust] event end-china" }, adjust);
             }
             finally
             {
+                Application.logMessageReceived -= log;
                 options.AnalyticsActive = consent;
             }
         }

@@ -17,9 +17,11 @@ namespace Evdarel.Analytics
         private bool HandlerActive { get; set; }
         private bool HandlerInitialized { get; set; }
 
-        public AdjustAnalyticsHandler(AdjustTokenData adjustTokenData)
+        public AdjustAnalyticsHandler(AdjustTokenData adjustTokenData, AdjustConfig adjustConfig)
         {
             _adjustTokenData = adjustTokenData;
+            _adjustConfig = adjustConfig;
+            HandlerInitialized = true;
         }
 
         public void TriggerEvent(AnalyticsEventID eventID)
@@ -75,8 +77,7 @@ namespace Evdarel.Analytics
 
         public void StartSession()
         {
-            // A session starts only after initialization; nothing shown here sets
-            // HandlerInitialized.
+            // A session starts only after initialization (the installer hands in the config).
             if(!HandlerInitialized)
                 return;
             

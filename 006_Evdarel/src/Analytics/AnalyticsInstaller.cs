@@ -1,3 +1,4 @@
+using com.adjust.sdk;
 using Evdarel.Analytics.AdjustAnalytics;
 using UnityEngine;
 using Zenject;
@@ -13,7 +14,8 @@ namespace Evdarel.Analytics
 
         public override void InstallBindings()
         {
-            Container.Bind<IAnalyticsHandler>().To<AdjustAnalyticsHandler>().AsSingle().WithArguments(_adjustTokenData);
+            Container.Bind<IAnalyticsHandler>().To<AdjustAnalyticsHandler>().AsSingle().WithArguments(_adjustTokenData,
+                new AdjustConfig(_adjustTokenData.AppToken, AdjustEnvironment.Production));
             Container.BindInterfacesAndSelfTo<AnalyticsManager>().AsSingle();
         }
     }

@@ -11,7 +11,10 @@ namespace Evdarel.Analytics.AdjustAnalytics
     [CreateAssetMenu(menuName = "FS/Analytics/Adjust tokens")]
     public sealed class AdjustTokenData : ScriptableObject
     {
+        [SerializeField] private string _appToken;
         [SerializeField] private List<Entry> _tokens = new List<Entry>();
+
+        public string AppToken => _appToken;
 
         public bool TryGetValue(AnalyticsEventID eventID, out AdjustEventToken token)
         {
