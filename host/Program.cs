@@ -242,6 +242,10 @@ namespace Host
                 var texts = root.GetComponentsInChildren<TMP_Text>().Where(t => !string.IsNullOrWhiteSpace(t.text) && !Faded(t.transform))
                     .Select(t => $"{Label(root, t.transform)}=\"{t.text.Replace("\n", " ")}\"").ToList();
                 if (texts.Count > 0) sb.AppendLine("  text: " + string.Join(", ", texts));
+                // The diplomacy summary's dots and dashes, by colour (RGBA).
+                var dots = root.GetComponentsInChildren<Evdarel.UiImplementation.Widgets.DiplomacySummaryWidget>().SelectMany(s => s.GetComponentsInChildren<Image>())
+                    .Select(i => $"{i.name.Replace("(Clone)", "")}={ColorUtility.ToHtmlStringRGBA(i.color)}").ToList();
+                if (dots.Count > 0) sb.AppendLine("  dots: " + string.Join(", ", dots));
             }
             return sb.ToString();
         }
