@@ -86,6 +86,17 @@ namespace Tests.Jobs
             Assert.False(InTalks());
         }
 
+        // The game window's summary: a pact's two dots in its colour (Russia's, its first member's) with the dash between
+        // them lit, the power in no treaty white; a dead power's dot grey (the last).
+        [Fact]
+        public void TheSummaryShowsThePactAndTheDead()
+        {
+            Negotiate();
+            Assert.Contains("dots: _dotPrefab=E63333FF, _dashPrefab=E63333FF, _dotPrefab=E63333FF, _dashPrefab=00000000, _dotPrefab=FFFFFFFF",
+                Play("wait 10", "click Diplomacy/Back", "wait 0.3"));
+            Assert.Contains("dots: _dotPrefab=FFFFFFFF, _dashPrefab=00000000, _dotPrefab=FFFFFFFF, _dashPrefab=00000000, _dotPrefab=808080FF", Cheat("kill Russia"));
+        }
+
         // Scan: research 09_TN_7, then 09_TN_8 (TacticalHighlight), then the game window's scan button.
         [Fact]
         public void ScanRevealsForItsTimeAfterItsResearch()

@@ -45,14 +45,14 @@ namespace Evdarel.UiImplementation.Widgets
             {
                 var go = Instantiate(_dotPrefab, transform);
                 _spawned.Add(go);
-                _dots.Add(go.GetComponentInChildren<Image>());
+                _dots.Add(go.GetComponentInChildren<Image>(true));
 
                 // The last dot gets no dash, so three powers give three dots and two dashes.
                 if (i < superpowerCount - 1)
                 {
                     go = Instantiate(_dashPrefab, transform);
                     _spawned.Add(go);
-                    var dash = go.GetComponentInChildren<Image>();
+                    var dash = go.GetComponentInChildren<Image>(true);
                     dash.color = Color.clear;
                     _dashes.Add(dash);
                 }
