@@ -14,8 +14,8 @@ using Zenject;
 namespace Tests.Jobs
 {
     /// <summary>
-    /// The developer console's cheats, the hidden message a win reveals, and the superweapon views that fade their
-    /// renderers, run as the host runs them: a match as USA (Tsar and Trident), then input lines.
+    /// The developer console's cheats, the ending's result, the hidden message a win reveals, and the superweapon views
+    /// that fade their renderers, run as the host runs them: a match as USA (Tsar and Trident), then input lines.
     /// </summary>
     [Collection(EngineCollection.NAME)]
     public sealed class CheatsTests : HostRun
@@ -45,6 +45,21 @@ namespace Tests.Jobs
             Assert.Contains("_hiddenMessageWidget/_letterText=\"r\"", screen);
             Assert.Contains("_hiddenMessageWidget/_messageText=\"# ]{r#<%$ %#>$. {&$ ?</| ~!<<!<% >?}$ !] <?{ {? =/#|.\"", screen);
             Assert.Contains("\"CharactersUnlocked\":\"1\"", File.ReadAllText(Path.Combine(_dataPath, "Progression.fs")));
+        }
+
+        [Fact]
+        public void TheEndingSaysWonOrLostAndALossAfterAWinShowsNoLetter()
+        {
+            Cheat("win");
+            var won = Play("wait 2");
+            Assert.Contains("_resultText=\"Victory\"", won);
+            Assert.Contains("_unlockText=\"22% unlocked\"", won);
+            Play("click Ending/MainMenu", "wait 2", "click Tutorial/Back");
+            NewMatch("Trident");
+            Cheat("lose");
+            var lost = Play("wait 2");
+            Assert.Contains("_resultText=\"Defeat\"", lost);
+            Assert.DoesNotContain("_letterText", lost);
         }
 
         [Fact]
