@@ -120,6 +120,10 @@ namespace Host
                     var f = Fields(type).First(x => x.Name == field);
                     f.SetValue(o, typeof(Component).IsAssignableFrom(f.FieldType) ? AddTo(gos[0], f.FieldType, depth + 1) : f.FieldType.IsArray ? gos : gos[0]);
                 }
+            // "terms": a text the prefab localizes with I2's Localize component, on the field's object ("_field": "term").
+            if (values?["terms"] is JObject terms)
+                foreach (var (field, term) in terms)
+                    ((Component)Get(o, field)).gameObject.AddComponent<Localize>().Term = (string)term;
             // "active": false, an object the prefab keeps hidden until the code shows it.
             if (values?["active"]?.Value<bool>() == false && owner != null) owner.SetActive(false);
         }
@@ -316,6 +320,23 @@ namespace Host
             return !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters && t.IsDefined(typeof(SerializableAttribute), false)
                    && !typeof(Delegate).IsAssignableFrom(t);
         }
+    }
+
+    // I2's Localize component, as a prefab holds it: the text on its object reads the term's translation, on enable and
+    // after a language change.
+    public sealed class Localize : MonoBehaviour
+    {
+        public string Term;
+
+        private void OnEnable()
+        {
+            OnLocalize();
+            I2.Loc.LocalizationManager.OnLocalizeEvent += OnLocalize;
+        }
+
+        private void OnDisable() => I2.Loc.LocalizationManager.OnLocalizeEvent -= OnLocalize;
+
+        private void OnLocalize() => GetComponent<TMPro.TMP_Text>().text = I2.Loc.LocalizationManager.GetTranslation(Term);
     }
 
     // Unity's persistent onClick listener, as a prefab holds it: on Awake its Button calls Method (with Argument) on Target.
