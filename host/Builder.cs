@@ -124,6 +124,10 @@ namespace Host
             if (values?["terms"] is JObject terms)
                 foreach (var (field, term) in terms)
                     ((Component)Get(o, field)).gameObject.AddComponent<Localize>().Term = (string)term;
+            // "positions": where a child sits from the object's centre (a window's: screen pixels), as the prefab lays it out.
+            if (values?["positions"] is JObject positions && owner != null)
+                foreach (var (path, p) in positions)
+                    owner.transform.Find(path).localPosition = new Vector3((float)p["x"], (float)p["y"]);
             // "active": false, an object the prefab keeps hidden until the code shows it.
             if (values?["active"]?.Value<bool>() == false && owner != null) owner.SetActive(false);
         }

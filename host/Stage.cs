@@ -178,7 +178,7 @@ namespace Host
             Builder.Known.Clear();
             var (rig, camera) = CameraRig("GameCamera");
             Builder.Known.AddRange(new UnityEngine.Object[] { camera, rig.GetComponent<CameraData>(), rig.AddComponent<Evdarel.MelbeLor.InGameCamera.GameCameraController>(), MenuCameraDistance() });
-            foreach (var t in new[] { typeof(Evdarel.MelbeLor.InGameCamera.GameCameraController), typeof(Evdarel.MelbeLor.InGameCamera.ZoomInOutCameraBehaviour) })
+            foreach (var t in new[] { typeof(Evdarel.MelbeLor.InGameCamera.GameCameraController), typeof(Evdarel.MelbeLor.InGameCamera.ZoomInOutCameraBehaviour), typeof(Evdarel.MelbeLor.InGameCamera.CameraInitialPositionSetter) })
                 Builder.Apply(rig.GetComponent(t) ?? rig.AddComponent(t), 0);
             UnityEngine.Object.Instantiate(Globe()).name = "Globe";
             WeaponPrefabs();

@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Evdarel.Globe;
+using Evdarel.Rockets.Offenders;
 using Host;
 using Mailchimp;
+using Ralvevik.MVRP.Storage;
 using Tests.Libraries;
 using UnityEngine;
 using Xunit;
@@ -44,6 +47,18 @@ namespace Tests.Jobs
             Assert.Contains("[Ending]", WholeMatch());
             Assert.Contains("_unlockText=\"11% unlocked\"", Play("click Ending/MainMenu", "wait 2"));
             Assert.Contains("\"GamesPlayed\":\"1\"", File.ReadAllText(Path.Combine(_dataPath, "Progression.fs")));
+        }
+
+        [Fact]
+        public void TheMatchCameraLooksAtThePlayersSuperpower()
+        {
+            Play("wait 4", "click MainMenu/_startGameButton", "click SuperpowerSelectionWindow/Next", "wait 1",
+                "click SuperpowerSelectionWindow/_continueButton", "click SuperweaponSelectionWindow/Tsar",
+                "click SuperweaponSelectionWindow/Trident", "click SuperweaponSelectionWindow/Ok", "wait 2", "click Tutorial/Back");
+            // China (6) lies on Russia's side of the globe, away from the Americas: the camera turned to it.
+            Play("tap 4", "wait 0.5", "click Radial/Attack", "tap 6", "wait 0.4", "tap 6", "wait 0.3");
+            var china = UnityEngine.Object.FindObjectOfType<GlobeInfo>().Tiles[6].Transform.position;
+            Assert.Contains(Game<IEntitiesStorage<IOffender>>().Entities, o => o.OwnerId == 1 && Vector3.Distance(o.Destination, china) < 1f);
         }
 
         [Fact]
