@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Evdarel.Game.Session;
 using Evdarel.GameActions;
 using Evdarel.Nations;
 using Evdarel.Research;
@@ -46,6 +47,15 @@ namespace Tests.Jobs
             Play("wait 16");
             Assert.Null(Nation(0).Activity);
             Assert.Equal(Nation(0).Owner, Nation(2)?.Owner);
+        }
+
+        private static IGameSession Session() => Game<ISingletonStorage<IGameSession>>().Value;
+
+        [Fact]
+        public void WhileTheRadialIsOpenATapOnAnotherOwnCountryMovesTheSelection()
+        {
+            Play("tap 0", "wait 0.5", "tap 1", "wait 0.5");
+            Assert.Equal(new[] { Nation(1) }, Session().SelectedNations);
         }
 
         // Silo rockets
