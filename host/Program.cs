@@ -1,5 +1,5 @@
 // The start: registers the game's scenes, loads SplashScene as Unity does, and runs frames at a fixed step, one
-// command of standard input at a time (key, tap, click, type, wait, screen, quit).
+// command of standard input at a time (key, hold, release, tap, click, type, wait, screen, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -82,6 +82,12 @@ namespace Host
                     EngineLoop.Step(Step);
                     Input.ReleaseKey(key);
                     break;
+                case "hold" when Enum.TryParse(arg, true, out KeyCode key): // down until its release line (Shift to select several)
+                    Input.PressKey(key);
+                    break;
+                case "release" when Enum.TryParse(arg, true, out KeyCode key):
+                    Input.ReleaseKey(key);
+                    break;
                 case "tap" when int.TryParse(arg, out int country):
                     Tap(country);
                     break;
@@ -112,7 +118,7 @@ namespace Host
                     Application.Quit();
                     break;
                 default:
-                    Error($"unknown command '{line}' (key <KeyCode>, tap <country id> | rocket, click <window>/<object>, type <window>/<field> <text>, wait <seconds>, screen, quit)");
+                    Error($"unknown command '{line}' (key | hold | release <KeyCode>, tap <country id> | rocket, click <window>/<object>, type <window>/<field> <text>, wait <seconds>, screen, quit)");
                     break;
             }
         }

@@ -58,6 +58,13 @@ namespace Tests.Jobs
             Assert.Equal(new[] { Nation(1) }, Session().SelectedNations);
         }
 
+        [Fact]
+        public void ACountryTappedWithShiftHeldJoinsTheSelection()
+        {
+            Play("tap 0", "wait 0.5", "hold LeftShift", "tap 1", "release LeftShift", "wait 0.5");
+            Assert.Equal(new[] { Nation(0), Nation(1) }, Session().SelectedNations);
+        }
+
         // Silo rockets
 
         [Fact]
