@@ -102,6 +102,13 @@ namespace Tests.Jobs
             Assert.Contains(Game<IEntitiesStorage<IResearchJob>>().Entities, j => j.ResearchName == "09_TN_1");
         }
 
+        [Fact]
+        public void TheResearchWindowsBackReturnsToTheRadial()
+        {
+            Play("tap 0", "wait 0.5", "click Radial/Research", "wait 0.3", "click Tutorial/Back");
+            Assert.Contains("[Radial] act:", Play("click Research/Back", "wait 0.5"));
+        }
+
         private static void Research(string name) => Play("tap 0", "wait 0.5", "click Radial/Research", "wait 0.3",
             "click Tutorial/Back", "click Research/" + name, "click Research/Start", "wait 21");
 
