@@ -238,6 +238,7 @@ namespace Host
             if (windows.Length == 0) sb.AppendLine("(no open window)");
             var radial = RadialButtons();
             if (radial.Length > 0) sb.AppendLine("[Radial] act: " + string.Join(", ", radial.Select(b => b.HeldAction)));
+            if (GUI.BoxText != null) sb.AppendLine("[Console] " + GUI.BoxText.Replace("\n", " "));
             foreach (var w in windows)
             {
                 sb.AppendLine($"[{w.Id}] {w.GetType().Name}");

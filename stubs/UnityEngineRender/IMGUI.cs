@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's immediate-mode GUI (used by the developer console only): GUI, GUIStyle, GUISkin, Event.
-// Nothing is drawn; each frame's input (a key press, the left mouse button, Input.inputString) is its one event.
+// Nothing is drawn, but the frame's box keeps its text; each frame's input (a key press, the left mouse button,
+// Input.inputString) is its one event.
 using System;
 using System.Text;
 
@@ -64,6 +65,11 @@ namespace UnityEngine
     {
         private static GUISkin _skin;
 
+        static GUI() => EngineLoop.FrameStarted += () => BoxText = null;
+
+        // The text of the box drawn this frame (none: null).
+        public static string BoxText { get; private set; }
+
         public static GUISkin skin { get => _skin ??= ScriptableObject.CreateInstance<GUISkin>(); set => _skin = value; }
 
         // Clicked when the left mouse button is released over it; the click is used up.
@@ -85,7 +91,7 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static void Box(Rect position, string text, GUIStyle style) { }
+        public static void Box(Rect position, string text, GUIStyle style) => BoxText = text;
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
         public static void EndScrollView() { }
     }
