@@ -128,6 +128,15 @@ namespace Host
             if (values?["positions"] is JObject positions && owner != null)
                 foreach (var (path, p) in positions)
                     owner.transform.Find(path).localPosition = new Vector3((float)p["x"], (float)p["y"]);
+            // "rects": the size of a child's rectangle ("." the object's own) and the scale the prefab gives it (a world-space
+            // menu's: world units).
+            if (values?["rects"] is JObject rects && owner != null)
+                foreach (var (path, r) in rects)
+                {
+                    var rect = (RectTransform)(path == "." ? owner.transform : owner.transform.Find(path));
+                    rect.sizeDelta = new Vector2((float)r["x"], (float)r["y"]);
+                    rect.localScale = Vector3.one * ((float?)r["scale"] ?? 1f);
+                }
             // "active": false, an object the prefab keeps hidden until the code shows it.
             if (values?["active"]?.Value<bool>() == false && owner != null) owner.SetActive(false);
         }

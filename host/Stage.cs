@@ -188,6 +188,8 @@ namespace Host
             foreach (var t in new[] { typeof(Evdarel.CrossPromotion.GameEndCrossPromoAnimation), typeof(Evdarel.UiImplementation.RadialUi.RadialUiView) })
             {
                 var go = new GameObject(t.Name, typeof(RectTransform), typeof(Canvas));
+                // The radial menu stands in the world over its nation (RadialUiView.Init gives its canvas the camera).
+                if (t == typeof(Evdarel.UiImplementation.RadialUi.RadialUiView)) go.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
                 Builder.Known.Add(go.AddComponent(t));
                 Builder.AddTo(go, t, 0);
             }
@@ -201,6 +203,10 @@ namespace Host
             Builder.Apply(baked, 0);
             ctx.ScriptableObjectInstallers.Add(baked);
             Finish(ctx);
+            // The radial's positioner spaces the options by the button prefab's rectangle.
+            var radial = Installer<Evdarel.UiImplementation.RadialUi.RadialUiInstaller>(ctx);
+            Builder.Set(Builder.Get(Builder.Get(radial, "_radialUi"), "_radialUiPositioner"), "_buttonRectTransform",
+                ((GameObject)Builder.Get(radial, "_radialButtonPrefab")).transform);
             // The charred-earth painter stamps one of its brush textures per impact: a blank one.
             var nations = Installer<Evdarel.Nations.NationsInstaller>(ctx);
             var charred = (Evdarel.VisualEffects.GlobeEffects.CharredEarthPainter.Settings)Builder.Get(nations, "_charredPainterSettings");
