@@ -54,8 +54,8 @@ namespace Tests.Jobs
         [Fact]
         public void WhileTheRadialIsOpenATapOnAnotherOwnCountryMovesTheSelection()
         {
-            Play("tap 0", "wait 0.5", "tap 1", "wait 0.5");
-            Assert.Equal(new[] { Nation(1) }, Session().SelectedNations);
+            Play("tap 1", "wait 0.5", "tap 0", "wait 0.5");
+            Assert.Equal(new[] { Nation(0) }, Session().SelectedNations);
         }
 
         [Fact]
