@@ -44,8 +44,10 @@ namespace Ralvevik.AddressableHandles
             if (_operationHandles.TryGetValue(reference.AssetGUID, out AsyncOperationHandle operationHandleValue))
             {
                 // A pending handle is awaited through its task; a finished one returns its cached
-                // result at once.
-                return !operationHandleValue.IsDone ? operationHandleValue.Convert<T>().Task.ToObservable() : Observable.Return(operationHandleValue.Convert<T>().Result);
+                // result at once, or its error if the load failed.
+                return !operationHandleValue.IsDone ? operationHandleValue.Convert<T>().Task.ToObservable()
+                    : operationHandleValue.Status == AsyncOperationStatus.Failed ? Observable.Throw<T>(operationHandleValue.OperationException ?? new Exception($"Couldn't load: {reference.AssetGUID}"))
+                    : Observable.Return(operationHandleValue.Convert<T>().Result);
             }
             //Otherwise generate a new handle for the task and return the completion
             try
