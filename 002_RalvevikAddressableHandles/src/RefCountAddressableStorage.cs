@@ -18,6 +18,7 @@ namespace Ralvevik.AddressableHandles
         private readonly IAddressableLoader _loader;
         private readonly Dictionary<AssetReference, List<T>> _instances;
         private readonly Dictionary<string, IDisposable> _destroyOperations;
+        private readonly Dictionary<string, int> _pendingLoads;
         private readonly TimeSpan _releaseDelay;
 
         [Preserve]
@@ -28,6 +29,7 @@ namespace Ralvevik.AddressableHandles
             _releaseDelay = TimeSpan.FromSeconds(releaseDelay);
             _instances = new Dictionary<AssetReference, List<T>>(new AssetReferenceComparer());
             _destroyOperations = new Dictionary<string, IDisposable>();
+            _pendingLoads = new Dictionary<string, int>();
         }
 
         public bool TryGetAsset(AssetReference reference, out IAssetHandle<T> assetHandle)
@@ -43,11 +45,31 @@ namespace Ralvevik.AddressableHandles
             var source = _loader.LoadAssetToMemory<T>(reference);
             try
             {
-                assetHandle = new AssetHandle<T>(RemoveAssetReference, source, reference);
+                IDisposable loadingSubscription = null;
+                var loadingPending = true;
+                ChangePendingLoads(reference.AssetGUID, 1);
+                assetHandle = new AssetHandle<T>((assetReference, assetInstance) =>
+                {
+                    loadingSubscription?.Dispose();
+                    if (loadingPending)
+                    {
+                        loadingPending = false;
+                        ChangePendingLoads(reference.AssetGUID, -1);
+                    }
+                    RemoveAssetReference(assetReference, assetInstance);
+                }, source, reference);
                 var loadingHandle = assetHandle;
                 // Each completed load adds one entry to the asset's list; that list length is the
                 // holder count.
-                source.Subscribe(instance => OnLoadingCompleted(loadingHandle, instance));
+                loadingSubscription = source.Subscribe(instance =>
+                {
+                    if (loadingPending)
+                    {
+                        loadingPending = false;
+                        ChangePendingLoads(reference.AssetGUID, -1);
+                    }
+                    OnLoadingCompleted(loadingHandle, instance);
+                });
                 return true;
             }
             catch
@@ -85,15 +107,31 @@ namespace Ralvevik.AddressableHandles
                 }
 
                 // With no list yet, the holder released before its load finished, so release is
-                // scheduled anyway.
+                // scheduled unless other loads are still pending.
                 shouldReleaseHandle = instances.Count <= 0;
             }
+
+            shouldReleaseHandle = shouldReleaseHandle && !_pendingLoads.ContainsKey(reference.AssetGUID);
 
             // Only one pending release per GUID; a second would make Add throw.
             if (shouldReleaseHandle && !_destroyOperations.ContainsKey(reference.AssetGUID))
             {
                 var releaseOperation = Observable.Timer(_releaseDelay).Subscribe(_ => ReleaseHandle(reference));
                 _destroyOperations.Add(reference.AssetGUID, releaseOperation);
+            }
+        }
+
+        private void ChangePendingLoads(string guid, int delta)
+        {
+            _pendingLoads.TryGetValue(guid, out var count);
+            count += delta;
+            if (count > 0)
+            {
+                _pendingLoads[guid] = count;
+            }
+            else
+            {
+                _pendingLoads.Remove(guid);
             }
         }
 
