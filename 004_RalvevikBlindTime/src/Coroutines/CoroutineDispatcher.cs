@@ -31,13 +31,13 @@ namespace Ralvevik.BlindTime.Coroutines {
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public YieldInstruction WaitFor(IEnumerator coroutine) {
-            return SetupJob(coroutine, null)
+            return SetupJob(coroutine, EndJob)
                .WaitForCompletion();
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public YieldInstruction WaitForPausable(IEnumerator coroutine) {
-            return SetupPausableJob(coroutine, null)
+            return SetupPausableJob(coroutine, EndJob)
                .WaitForCompletion();
         }
 
