@@ -62,6 +62,10 @@ namespace Tests.Libraries
             Assert.Equal(new[] { "3", "4" }, Values(record));
             Assert.Same(DataRecord.Empty.Values, repository.Read("Weapons", "Tsar", "Speed").Values);
             Assert.Same(DataRecord.Empty.Values, repository.Read("Weapons", "Range").Values);
+            // A missing value reads as the caller's default.
+            Assert.Equal(7f, repository.Read("Weapons", "Tsar", "Speed").GetFloat(7f));
+            Assert.Equal(5, repository.Read("Weapons", "Tsar", "Speed").GetInt(5));
+            Assert.True(repository.Read("Weapons", "Tsar", "Speed").GetBool(true));
             // Table names themselves match exactly.
             Assert.Throws<KeyNotFoundException>(() => repository.GetInstances("weapons"));
         }

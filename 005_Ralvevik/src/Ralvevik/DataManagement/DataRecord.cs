@@ -27,7 +27,7 @@ namespace Ralvevik.DataManagement
         /// </summary>
         public float GetFloat(float defaultValue = 0.0f)
         {
-            if (!float.TryParse(Values[0], NumberStyles.Any, CultureInfo.InvariantCulture, out var result))
+            if (!float.TryParse(Values.Count > 0 ? Values[0] : null, NumberStyles.Any, CultureInfo.InvariantCulture, out var result))
             {
                 result = defaultValue;
                 BlindLog.Error($"Data doesn't contain a number. Record State: {ToString()}");
@@ -41,7 +41,7 @@ namespace Ralvevik.DataManagement
         /// </summary>
         public int GetInt(int defaultValue = default)
         {
-            if (!int.TryParse(Values[0], out var result))
+            if (!int.TryParse(Values.Count > 0 ? Values[0] : null, out var result))
             {
                 result = defaultValue;
                 BlindLog.Error($"Data doesn't contain an integer. Record State: {ToString()}");
@@ -55,7 +55,7 @@ namespace Ralvevik.DataManagement
         /// </summary>
         public bool GetBool(bool defaultValue = default)
         {
-            if (!bool.TryParse(Values[0], out var result))
+            if (!bool.TryParse(Values.Count > 0 ? Values[0] : null, out var result))
             {
                 result = defaultValue;
                 BlindLog.Error($"Data doesn't contain a boolean value. Record State: {ToString()}");
@@ -145,6 +145,6 @@ namespace Ralvevik.DataManagement
         /// <summary>
         /// Joins the values with "; " for log messages.
         /// </summary>
-        public override string ToString() => Values.Aggregate((a, b) => a + "; " + b);
+        public override string ToString() => string.Join("; ", Values);
     }
 }
