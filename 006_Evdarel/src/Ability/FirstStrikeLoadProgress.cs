@@ -158,12 +158,18 @@ namespace Evdarel.Ability
         /// Stops summing once the threshold is reached. Example: with a threshold of 4, a count of
         /// 3 gives 0.75; a count of 6 stops early, giving 1 or more.
         /// </summary>
-        private void CountRockets(Unit unit)
+        private void CountRockets(Unit unit) => CountRockets((INation)null);
+
+        private void CountRockets(INation removed)
         {
             var rockets = 0;
             for (var i = 0; i < _superpower.Nations.Count; i++)
             {
                 INation nation = _superpower.Nations[i];
+                if (nation == removed)
+                {
+                    continue;
+                }
                 rockets += nation.Silos.Ready;
                 if (rockets >= _requiredRockets)
                 {
@@ -196,6 +202,8 @@ namespace Evdarel.Ability
                 return;
             }
             StopObservingNation(removed);
+            // The storage reports the removal before the superpower drops the nation from its list.
+            CountRockets(removed);
         }
 
         private void ObserveNation(INation nation)
