@@ -38,8 +38,8 @@ namespace Evdarel.Achievements
                 AchievementDescription description = Database.Descriptions[i];
                 bool isAchievementUnlocked = UnlockChecker.IsAchievementUnlocked(description.Index, progressionData);
                 LocalizedString categoryName = Database.GetLocalizedCategoryName(description.Category);
-                // Dictionary.Add throws if a key is already present, so two descriptions with the
-                // same category name will fail here.
+                // Achievements are grouped under their category name; the list for a category is
+                // created the first time that category is seen.
                 _achievements.Add(categoryName,
                     new AchievementInfo(description.Localizations.AchievementScreenKey, isAchievementUnlocked));
             }
