@@ -84,6 +84,7 @@ namespace Evdarel.Audio.Music
         public void TransitionToDrama()
         {
             PlayMusic(_bridgeSource, _repository.DramaBridge);
+            _coroutineDispatcher.Stop(_coroutineId);
             // Resets the volume in case a fade into normal left it at zero or part way.
             _musicSource.volume = 1f;
             PlayMusicDelayed(_musicSource, _repository.Drama, _settings.DramaBridgeDuration);
