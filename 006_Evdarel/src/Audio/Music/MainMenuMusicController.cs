@@ -86,9 +86,10 @@ namespace Evdarel.Audio.Music
             _mainMenuSnapshot.TransitionTo(time);
             _musicPlayer.PlayMusic(_musicRepository.Main, time);
             
-            // Null until the first ending; it is not cleared after disposing, so a second menu
-            // entry disposes the same handle again.
+            // Null until the first ending; it is cleared after disposing, so a second menu
+            // entry does not dispose the same handle again.
             _staticSfx?.Dispose();
+            _staticSfx = null;
         }
 
         private void OnEnterGameplay()
