@@ -43,18 +43,19 @@ namespace Evdarel.Bots.Actions
                 // Uses the first build-time entry as the cost; a zero build time would divide by
                 // zero.
                 var requiredTime = _rocketsRepository.GetByType(type).BuildTime[0];
-                // Each pass adds one more ready rocket to the same imaginary state, so later types
-                // are scored on top of the earlier additions.
-                nationImaginaryState.Silos.GetRockets(type).ModifyReadyCount(1);
+                // Each pass refreshes the shared imaginary state before adding one ready rocket, so
+                // every type is scored independently of the others.
+                var rocketImaginaryState = _nationImagesRepository.Create(nation);
+                rocketImaginaryState.Silos.GetRockets(type).ModifyReadyCount(1);
                 var imaginaryPerception =
-                    _perceptionFactory.Create(self.SuperpowerId, nationImaginaryState, self.Personality);
+                    _perceptionFactory.Create(self.SuperpowerId, rocketImaginaryState, self.Personality);
                 // Value gained per unit of build time: a defense gain of 6 over a build time of 3
                 // gives 2.
                 var newConstruction = new PossibleConstruction(
                     (imaginaryPerception.Defense - currentPerception.Defense) / requiredTime,
                     (imaginaryPerception.Offense - currentPerception.Offense) / requiredTime,
                     (imaginaryPerception.Production - currentPerception.Production) / requiredTime,
-                    nationImaginaryState, type);
+                    rocketImaginaryState, type);
                 possibleConstructions.Add(newConstruction);
             }
 
