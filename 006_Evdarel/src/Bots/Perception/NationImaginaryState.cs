@@ -95,10 +95,10 @@ namespace Evdarel.Bots.Perception
 			if (Activity != null)
 				Activity.Disposing -= OnActivityDisposing;
 
-			// If the real nation has no activity, the copy keeps its previous Activity value.
-			if (_imagined.Activity != null)
+			// If the real nation has no activity, the copy has none either.
+			Activity = _imagined.Activity;
+			if (Activity != null)
 			{
-				Activity = _imagined.Activity;
 				Activity.Disposing += OnActivityDisposing;
 			}
 
