@@ -144,6 +144,7 @@ namespace Evdarel.Countries
                     {
                         country.StunAction.Interrupt();
                         country.StunAction = null;
+                        subscription?.Dispose();
                     });
 
             country.StunAction.WhenType(GameActionType.Stun)
