@@ -82,14 +82,14 @@ namespace Evdarel.Development
         }
         
         /// <summary>
-        /// Awake runs before injection, so these collections exist before Init replaces
-        /// Superpowers.
+        /// Awake may run before or after injection, so Superpowers is only created here when
+        /// Init has not already set it.
         /// </summary>
         private void Awake()
         {
             Bots = new List<IBotMemory>();
             BotLabels = Array.Empty<string>();
-            Superpowers = new List<ISuperpower>();
+            if (Superpowers == null) Superpowers = new List<ISuperpower>();
         }
 
         private void OnDestroy()
