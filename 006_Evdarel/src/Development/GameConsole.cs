@@ -20,7 +20,7 @@ namespace Evdarel.Development
         private LinkedListNode<string> _historyMarker;
 
         private bool _showConsole;
-        private string _enteredText;
+        private string _enteredText = string.Empty;
         
         private Rect _toggleRect;
         private Rect _commitRect;
