@@ -131,6 +131,10 @@ namespace Evdarel.Diplomacy {
 				}
 				playerIndex++;
 			}
+			if(playerIndex <= localPlayerIndex) {
+				_ownId = powers[localPlayerIndex].StaticData.SuperpowerId;
+				_localPlayerPowerButton.SetUp(_ownId, OnSuperpowerSelected);
+			}
 			
 			_negotiations.Hide();
 		}
