@@ -109,7 +109,8 @@ namespace Evdarel.Game.Session
         
         public void Dispose()
         {
-            // The session subscriptions are not disposed here.
+            // The session subscriptions are disposed here as well.
+            _sessionSubscriptions?.Dispose();
             DropCurrentState();
             _gameSessionStorage.Added -= OnGameSessionAdded;
             _currentState.Dispose();
