@@ -35,9 +35,9 @@ namespace Evdarel.Game.Session
 
         public static void SetDescriptionBytes(this IGameSessionDescription description, Byte[] buffer, ref int index)
         {
-            // The stream starts at offset 0 of the buffer regardless of index; index is only
+            // The stream starts at index within the buffer; index is only
             // advanced by the bytes consumed.
-            using (var memoryStream = new MemoryStream(buffer))
+            using (var memoryStream = new MemoryStream(buffer, index, buffer.Length - index))
             using (var reader = new BinaryReader(memoryStream))
             {
                 description.SelectedSuperpower = reader.ReadInt32();
