@@ -173,8 +173,8 @@ namespace Evdarel.Game.State
 					var neighbour = neighbours[index];
 					if (neighbour == countryId)
 					{
-						if (TryDoExpansion(selectedNation))
-							return;
+						TryDoExpansion(selectedNation);
+						return;
 					}
 				}
 			}
