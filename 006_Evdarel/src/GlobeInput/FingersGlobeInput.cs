@@ -68,10 +68,7 @@ namespace Evdarel.GlobeInput
         /// </summary>
         public void Dispose()
         {
-            // Does nothing when suspended.
-            if (_isSuspended)
-                return;
-
+            // Suspend leaves the gesture registered, so it is removed here as well.
             _fingersScript.RemoveGesture(GestureRecognizer);
         }
 
