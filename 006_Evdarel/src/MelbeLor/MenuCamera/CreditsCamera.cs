@@ -143,6 +143,14 @@ namespace Evdarel.MelbeLor.MenuCamera
             _creditsWindow.NotifyExitTransitionFinished -= OnExit;
 
             _coroutineDispatcher.Stop(_routineId);
+            _loopManager.Unsubscribe(this);
+
+            if (_rotateTransform != null)
+            {
+                if (_cameraData.RigTransform != null && _cameraData.RigTransform.parent == _rotateTransform)
+                    _cameraData.RigTransform.parent = _originalCameraParent;
+                Destroy(_rotateTransform.gameObject);
+            }
         }
     }
 }
