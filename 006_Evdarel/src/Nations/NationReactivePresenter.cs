@@ -80,6 +80,8 @@ namespace Evdarel.Nations
 			if (!statusColoring && !isPlayerSuperpower)
 			{
 				blackboard.ValueModified += CheckStatusColoringState;
+				Disposable.Create(() => blackboard.ValueModified -= CheckStatusColoringState)
+					.AddTo(Subscriptions);
 			}
 			_nationView = _pool.Spawn();
 			_nationView.SetActionVisible(isPlayerSuperpower || statusColoring);
