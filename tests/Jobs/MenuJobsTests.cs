@@ -93,6 +93,12 @@ namespace Tests.Jobs
         }
 
         [Fact]
+        public void TheOptionsShowTheCurrentResolution()
+        {
+            Assert.Contains("_resolutionText=\"1920*1080\"", Play(Menu, "click MainMenu/Options", "wait 1"));
+        }
+
+        [Fact]
         public void TheNextLanguageRetranslatesTheOptions()
         {
             var screen = Play(Menu, "click MainMenu/Options", "wait 1", "click Options/NextLanguage");

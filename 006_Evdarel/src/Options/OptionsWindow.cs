@@ -144,12 +144,18 @@ namespace Evdarel.Options
             }
 
             _selectedResolution = _resolutionManager.GetCurrentResolution();
+            UpdateResolutionText();
             
             // Term-based texts are set by hand, so they are rewritten whenever the language
             // changes.
             LocalizationManager.OnLocalizeEvent += UpdateLocalization;
 
             _versionText.text = _versionInfo.InfoString;
+        }
+
+        protected override void OnDestroyImpl()
+        {
+            LocalizationManager.OnLocalizeEvent -= UpdateLocalization;
         }
 
         /// <summary>
@@ -243,15 +249,15 @@ namespace Evdarel.Options
 
         private void IncreaseZoom()
         {
-            // The step is sized for a 0..1 bar but is applied to the raw zoom value. The result is
+            // The step is one bar element scaled to the zoom range. The result is
             // clamped to the zoom range.
-            _zoomSensitivity = Mathf.Clamp(_zoomSensitivity + _changeStep, _zoomSensitivityRange.x, _zoomSensitivityRange.y);
+            _zoomSensitivity = Mathf.Clamp(_zoomSensitivity + _changeStep * (_zoomSensitivityRange.y - _zoomSensitivityRange.x), _zoomSensitivityRange.x, _zoomSensitivityRange.y);
             SetZoom();
         }
         
         private void DecreaseZoom()
         {
-            _zoomSensitivity = Mathf.Clamp(_zoomSensitivity - _changeStep, _zoomSensitivityRange.x, _zoomSensitivityRange.y);
+            _zoomSensitivity = Mathf.Clamp(_zoomSensitivity - _changeStep * (_zoomSensitivityRange.y - _zoomSensitivityRange.x), _zoomSensitivityRange.x, _zoomSensitivityRange.y);
             SetZoom();
         }
 
