@@ -100,12 +100,13 @@ namespace Evdarel.Procedural
             {
                 entry = new int[2];
                 entry[0] = end;
+                entry[1] = -1;
                 border[start] = entry;
                 return;
             }
 
-            // An unfilled second slot is recognised by 0, the default of new int[2].
-            if (entry[1] != 0)
+            // An unfilled second slot is recognised by -1, which is never a vertex index.
+            if (entry[1] != -1)
             {
                 throw new MalformedMeshException(start, new[] {entry[0], entry[1], end},
                     $"Malformed mesh at point: {start}");
