@@ -53,7 +53,10 @@ namespace Evdarel.Research.Data
             {
                 ResearchTreeNode research = Nodes[i];
                 _researchLookup.Add(research.Id, research);
-                research.StartObservingDependencies(this);
+            }
+            for (int i = 0; i < Nodes.Count; i++)
+            {
+                Nodes[i].StartObservingDependencies(this);
             }
         }
 
