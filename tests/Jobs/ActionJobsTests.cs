@@ -103,6 +103,16 @@ namespace Tests.Jobs
         }
 
         [Fact]
+        public void AResearchForTheSelectionLeavesANationThatTurnedBusyAtItsWork()
+        {
+            Play("tap 0", "wait 0.5", "hold LeftShift", "tap 1", "release LeftShift", "wait 0.5");
+            Nation(1).BuildCommand.Execute(WeaponType.Cruise);
+            Play("click Radial/Research", "wait 0.3", "click Tutorial/Back", "click Research/09_TN_1", "click Research/Start", "wait 0.3");
+            Assert.Equal(GameActionType.Research, Nation(0).Activity?.Type);
+            Assert.Equal(GameActionType.Construct, Nation(1).Activity?.Type);
+        }
+
+        [Fact]
         public void TheResearchWindowsBackReturnsToTheRadial()
         {
             Play("tap 0", "wait 0.5", "click Radial/Research", "wait 0.3", "click Tutorial/Back");

@@ -54,10 +54,15 @@ namespace Evdarel.Research
 
         protected override void ExecuteImpl()
         {
-            // Runs even for nations that are already busy. Only CanExecute requires one idle
+            // Nations that are already busy are skipped. CanExecute requires one idle
             // nation.
             foreach (var nation in _gameSessionStorage.Value.SelectedNations)
             {
+                if (nation.Activity != null)
+                {
+                    continue;
+                }
+
                 var action = _researchController.StartResearch(nation, Value);
                 if(action == null)
                 {
