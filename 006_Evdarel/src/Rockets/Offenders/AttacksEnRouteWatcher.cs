@@ -41,7 +41,7 @@ namespace Evdarel.Rockets.Offenders
                 // count of missiles.
                 _attacksDurabilityMap.UpdateValue(id, (int)added.OffenderData.HitPoints, Add);
                 _damageMap.UpdateValue(id, dd.Value, Add);
-                // Dictionary.Add throws if the country already has an entry.
+                // A country's list is created on its first offender.
                 _attacksMap.Add(id, added);
             }
         }
