@@ -108,6 +108,7 @@ namespace Evdarel.Rockets.View
                 // hidden.
                 if (!_stealth)
                 {
+                    _timer = 0f;
                     _materialReplacer.Revert(renderers);
                 }
             }
