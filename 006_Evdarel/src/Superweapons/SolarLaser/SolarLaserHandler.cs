@@ -154,7 +154,8 @@ namespace Evdarel.Superweapons.SolarLaser
 
             _laser.CurrentAction.SubscribeToStateCompleted(_ => { SetStage(OrbitalWeaponStage.Attack); })
                   .AddTo(_subscriptions);
-            _laser.CurrentAction.SubscribeToState(GameActionState.Cancelled, _ => { _laser.Dispose(); });
+            _laser.CurrentAction.SubscribeToState(GameActionState.Cancelled, _ => { _laser.Dispose(); })
+                  .AddTo(_subscriptions);
         }
 
         private void SetSetupStage()
@@ -167,7 +168,8 @@ namespace Evdarel.Superweapons.SolarLaser
             }
 
             // Construction completing moves the laser into flight.
-            _laser.CurrentAction.SubscribeToStateCompleted(_ => { SetStage(OrbitalWeaponStage.Flight); });
+            _laser.CurrentAction.SubscribeToStateCompleted(_ => { SetStage(OrbitalWeaponStage.Flight); })
+                  .AddTo(_subscriptions);
         }
 
         private void SetupAttackStage()
@@ -180,7 +182,8 @@ namespace Evdarel.Superweapons.SolarLaser
                 _laser.CurrentAction = _gameActionFactory.Create(superpowerId, duration, GameActionType.Attack);
             }
 
-            _laser.CurrentAction.SubscribeToStateCompleted(_ => { _laser.Dispose(); });
+            _laser.CurrentAction.SubscribeToStateCompleted(_ => { _laser.Dispose(); })
+                  .AddTo(_subscriptions);
             // Ticks start only in attack; OnUpdate also ignores other stages.
             _loopManager.SubscribeTimeDependant(this);
         }
