@@ -230,8 +230,8 @@ namespace Evdarel.Superweapons.SolarLaser
         protected override void DisposeImpl()
         {
             _groundBurnHandle?.Dispose();
-            // Teardown animation only runs if the attack started; otherwise the view is left as
-            // is.
+            // Teardown animation only runs if the attack started; otherwise the view and rotation
+            // handle are released directly.
             if (!(_dummyLaser is null))
             {
                 TearDownHandle tearDownHandle =
@@ -242,6 +242,11 @@ namespace Evdarel.Superweapons.SolarLaser
                                        _rotationHandle,
                                        MoveAttacking);
                 _view.Disappear(tearDownHandle);
+            }
+            else
+            {
+                _rotationHandle?.Dispose();
+                _viewDisposable?.Dispose();
             }
         }
     }
