@@ -181,10 +181,12 @@ namespace Evdarel.UITools
                 var position = output.Vertices[i].Position.ToPlaneVector2(thisTransform.right, thisTransform.up);
                 
                 Vector2 uv1;
-                // Maps the world position to 0..1 across the rectangle, then into the sprite's UV
+                // Maps the plane position to 0..1 across the rectangle, then into the sprite's UV
                 // range; halfway across with UVs 0.25..0.75 gives 0.5.
-                uv1.x = Mathf.InverseLerp(_graphicCorners[0].x, _graphicCorners[2].x, position.x);
-                uv1.y = Mathf.InverseLerp(_graphicCorners[0].y, _graphicCorners[2].y, position.y); 
+                var minCorner = _graphicCorners[0].ToPlaneVector2(thisTransform.right, thisTransform.up);
+                var maxCorner = _graphicCorners[2].ToPlaneVector2(thisTransform.right, thisTransform.up);
+                uv1.x = Mathf.InverseLerp(minCorner.x, maxCorner.x, position.x);
+                uv1.y = Mathf.InverseLerp(minCorner.y, maxCorner.y, position.y); 
 
                 uv1.x = Mathf.Lerp(bottomLeftVertexUv.x, topRightVertexUv.x, uv1.x);
                 uv1.y = Mathf.Lerp(bottomLeftVertexUv.y, topRightVertexUv.y, uv1.y);

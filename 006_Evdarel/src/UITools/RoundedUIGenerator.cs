@@ -69,7 +69,7 @@ namespace Evdarel.UITools
                 if (sqrDist > innerRadiusSqr && sqrDist < outerRadiusSqr)
                 {
                     data.CalculatedPoints.Add(
-                        new AnglePoint(Vector2.Angle(data.StartCorner, centerToCorner), 
+                        new AnglePoint(Vector2.Angle(data.StartCorner, centerToCorner.ToPlaneVector2(cutInfo.Right, cutInfo.Up)), 
                             cutInfo.Corners[i]));
                 }
             }
@@ -185,8 +185,11 @@ namespace Evdarel.UITools
                 midpoint -= normal * distToRadius;
                 
                 // only put inside the area
-                if (midpoint.x < cutInfo.Corners[0].x || midpoint.x > cutInfo.Corners[2].x ||
-                    midpoint.y < cutInfo.Corners[0].y || midpoint.y > cutInfo.Corners[2].y)
+                var midPlane = midpoint.ToPlaneVector2(cutInfo.Right, cutInfo.Up);
+                var minCorner = cutInfo.Corners[0].ToPlaneVector2(cutInfo.Right, cutInfo.Up);
+                var maxCorner = cutInfo.Corners[2].ToPlaneVector2(cutInfo.Right, cutInfo.Up);
+                if (midPlane.x < minCorner.x || midPlane.x > maxCorner.x ||
+                    midPlane.y < minCorner.y || midPlane.y > maxCorner.y)
                 {
                     return;
                 }
