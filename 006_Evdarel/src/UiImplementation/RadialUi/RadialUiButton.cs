@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Ralvevik.BlindTime.Coroutines;
 using Ralvevik.BlindUtilities.DebugUtilities;
 using Ralvevik.MVRP.Command;
@@ -32,6 +33,7 @@ namespace Evdarel.UiImplementation.RadialUi
         private UIInput _input;
         
         private long _currentAnimationId;
+        private readonly List<long> _chainedAnimationIds = new List<long>();
 
         private RadialUiButtonData _data;
         private Transform _transform;
@@ -71,7 +73,7 @@ namespace Evdarel.UiImplementation.RadialUi
 
             // Stops any running open, close or move so two routines never drive the position at
             // once.
-            _coroutineDispatcher.Stop(_currentAnimationId);
+            StopAnimations();
             _currentAnimationId = _coroutineDispatcher.Run(OpenAnimation(desiredPos, delay));
 
             // The hotkey goes through ClickCommand, so it acts exactly like a mouse click until
@@ -84,7 +86,7 @@ namespace Evdarel.UiImplementation.RadialUi
             // Drops every handler added for this opening so later uses of the button don't call
             // them.
             NotifyButtonClicked = null;
-            _coroutineDispatcher.Stop(_currentAnimationId);
+            StopAnimations();
             _currentAnimationId = _coroutineDispatcher.Run(CloseAnimation());
 
             _hotkeyMonitor.UnregisterCommand( _data.Action.ToHotkeyAction(), HotkeyGroup.Game);
@@ -95,8 +97,17 @@ namespace Evdarel.UiImplementation.RadialUi
             // The previous animation keeps running; the move waits until it finishes and then
             // starts from wherever it left the button.
             var previousId = _currentAnimationId;
+            _chainedAnimationIds.RemoveAll(_coroutineDispatcher.IsDone);
+            _chainedAnimationIds.Add(previousId);
             _currentAnimationId = _coroutineDispatcher
                 .Run(MoveRoutine(transform.localPosition, desiredPos, _animationData.RepositionTime, previousId));
+        }
+
+        public void StopAnimations()
+        {
+            _coroutineDispatcher.Stop(_currentAnimationId);
+            foreach (var id in _chainedAnimationIds) _coroutineDispatcher.Stop(id);
+            _chainedAnimationIds.Clear();
         }
 
         private IEnumerator OpenAnimation(Vector3 desiredPos, int delay)
@@ -170,7 +181,8 @@ namespace Evdarel.UiImplementation.RadialUi
         private void OnDestroy()
         {
             // Null if Init never ran.
-            _coroutineDispatcher?.Stop(_currentAnimationId);
+            if (_coroutineDispatcher != null)
+                StopAnimations();
         }
         
         public sealed class MemoryPool : MonoMemoryPool<RadialUiButton>
