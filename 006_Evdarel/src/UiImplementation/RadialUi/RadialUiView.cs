@@ -144,12 +144,10 @@ namespace Evdarel.UiImplementation.RadialUi
             
             _currentOptions.Clear();
 
-            for (var i = 0; i < _buttonData.Length; i++)
+            for (var i = 0; i < _availableActions.Count; i++)
             {
-                if (_availableActions.Contains(_buttonData[i].Action))
-                {
-                    _currentOptions.Add(_buttonData[i]);
-                }
+                var availableAction = _availableActions[i];
+                _currentOptions.Add(_buttonData.First(a => a.Action == availableAction));
             }
 
             // The positions are indexed by the order of the available actions, so both lists must
@@ -270,6 +268,7 @@ namespace Evdarel.UiImplementation.RadialUi
             _updateManager.Unsubscribe(this);
             for (var i = 0; i < _usedButtons.Count; i++)
             {
+                _usedButtons[i].StopAnimations();
                 DespawnButton(_usedButtons[i]);
                 // Reparents after despawning so the pooled object stays under this view.
                 _usedButtons[i].transform.SetParent(transform, true);
