@@ -44,10 +44,13 @@ namespace Evdarel.UiImplementation.Transitions
         {
             initialAction?.Invoke();
             
-            // The group is cached on the first call, so this asset then keeps fading that first
-            // target's group.
-            if (_canvasGroup == null)
+            // The group is cached per target and fetched again when the target changes.
+            if (_canvasGroup == null || _currentTarget != target)
             {
+                // A fade still running on the previous target ends at once instead of staying half done.
+                if (_canvasGroup != null && _timer > 0f)
+                    _canvasGroup.alpha = _endValue;
+                _currentTarget = target;
                 _canvasGroup = target.GetComponent<CanvasGroup>();
 
                 if (_canvasGroup == null)
