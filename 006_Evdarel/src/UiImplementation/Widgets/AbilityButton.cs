@@ -133,10 +133,15 @@ namespace Evdarel.UiImplementation.Widgets
         private void OnDestroy()
         {
             LocalizationManager.OnLocalizeEvent -= OnLocalizationChanged;
+            Dispose();
         }
 
         public void Dispose()
         {
+            if (Ability != null)
+            {
+                Ability.AbilityCommand.CanExecuteChanged -= UpdateAvailability;
+            }
             Subscriptions?.Dispose();
             _cooldownSubscription?.Dispose();
         }
