@@ -50,6 +50,7 @@ namespace Evdarel.UiImplementation.Widgets
             // A new announcement drops the pending wait for the previous reveal, so only the
             // latest one starts the timer.
             _subscription?.Dispose();
+            _loopManager.UnsubscribeTimeDependant(this);
 
             _pendingCallback = finishedCallback;
 
@@ -71,6 +72,7 @@ namespace Evdarel.UiImplementation.Widgets
         public void Clear()
         {
             _group.alpha = 0;
+            _loopManager.UnsubscribeTimeDependant(this);
             _subscription?.Dispose();
             _subscription = null;
         }
