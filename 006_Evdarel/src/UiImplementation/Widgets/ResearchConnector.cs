@@ -120,8 +120,8 @@ namespace Evdarel.UiImplementation.Widgets
 
         /// <summary>
         /// Goes radially from the start to the target's radius, then along an arc to the target;
-        /// the arc is built from the target back, so its last point is where the radial segment
-        /// ends.
+        /// the arc is built from the target back and then reversed, so its first point is where the
+        /// radial segment ends.
         /// </summary>
         private Vector3[] MakeBrokenConnection(Vector3 target)
         {
@@ -131,7 +131,8 @@ namespace Evdarel.UiImplementation.Widgets
             var sideConnectorOriginWorldPosition = _originTransform.TransformPoint(sideConnectorOriginLocalPosition);
 
             var sideConnectionpoints = GetSideConnectorPoints(target, sideConnectorOriginWorldPosition);
-            var connectionPoints =  new Vector3[] {start, sideConnectionpoints.Last() };
+            Array.Reverse(sideConnectionpoints);
+            var connectionPoints =  new Vector3[] {start, sideConnectionpoints.First() };
             var res = new Vector3[connectionPoints.Length + sideConnectionpoints.Length];
 
             Array.Copy(connectionPoints, res, connectionPoints.Length);
@@ -147,10 +148,9 @@ namespace Evdarel.UiImplementation.Widgets
         private Vector3[] GetSideConnectorPoints(Vector3 origin, Vector3 destination)
         {
             var radius = Vector3.Distance(destination, _originTransform.position);
-            var connectionAngle = Vector2.SignedAngle(origin, destination);
+            var connectionAngle = Vector2.SignedAngle(_originTransform.InverseTransformPoint(origin), _originTransform.InverseTransformPoint(destination));
             var length = radius * Mathf.Abs(connectionAngle * Mathf.Deg2Rad);
             var numberOfPoints = Mathf.FloorToInt(length / _segmentLength);
-            var angleIncrement = connectionAngle / numberOfPoints;
             var startAngle = Vector2.SignedAngle(Vector2.right, _originTransform.InverseTransformPoint(origin));
             // Normalises the start angle into 0 to 360 degrees.
             if(startAngle < 0f)
@@ -159,6 +159,7 @@ namespace Evdarel.UiImplementation.Widgets
             //Handle case for when circle is small and has to compensate with number of points
             if(length < _minSideConnectorLength)
                 numberOfPoints += Mathf.RoundToInt((_minSideConnectorLength - length) / _segmentLength);
+            var angleIncrement = connectionAngle / numberOfPoints;
 
             // Slot 0 holds the exact origin and the remaining points step along the circle.
             Vector3[] points = new Vector3[numberOfPoints + 1];
