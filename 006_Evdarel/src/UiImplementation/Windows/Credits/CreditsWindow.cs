@@ -199,7 +199,7 @@ namespace Evdarel.UiImplementation.Windows.Credits
             float angle = ElementAngle(_usedTexts.Count - 1);
             // Spawns downward while the newest line is still inside the visibility range, then
             // drops leading lines that have left it.
-            while (_bottomId < _entriesCount - 2 && angle < _textVisibilityRange.y && angle > _textVisibilityRange.x)
+            while (_bottomId < _entriesCount - 1 && angle < _textVisibilityRange.y && angle > _textVisibilityRange.x)
             {
                 _bottomId += 1;
                 CreditsEntry entry = _contentRepository.CreditsEntries[_bottomId];
@@ -210,7 +210,7 @@ namespace Evdarel.UiImplementation.Windows.Credits
             angle = ElementAngle(0);
             // The _topId bound leaves at least one line in the list so ElementAngle(0) stays
             // valid.
-            while (_topId < _entriesCount - 1 && (angle < _textVisibilityRange.x || angle > _textVisibilityRange.y))
+            while (_topId < _bottomId && (angle < _textVisibilityRange.x || angle > _textVisibilityRange.y))
             {
                 _topId += 1;
                 _textMemoryPool.Despawn(_usedTexts[0]);
@@ -233,7 +233,7 @@ namespace Evdarel.UiImplementation.Windows.Credits
             }
 
             angle = ElementAngle(_usedTexts.Count - 1);
-            while (_bottomId > 0 && _bottomId < _entriesCount && (angle > _textVisibilityRange.y || angle < _textVisibilityRange.x))
+            while (_bottomId > _topId && _bottomId < _entriesCount && (angle > _textVisibilityRange.y || angle < _textVisibilityRange.x))
             {
                 _bottomId -= 1;
                 _textMemoryPool.Despawn(_usedTexts[_usedTexts.Count - 1]);
