@@ -72,9 +72,8 @@ namespace Ralvevik.BlindUtilities.DataUtilities {
                 }
             }
 
-            // This checks the text before symbols were stripped, so "#1a" gives "1a" with no
-            // underscore added.
-            if (char.IsDigit(text[0])) {
+            // This checks the text after symbols were stripped, so "#1a" gives "_1a".
+            if (stringBuilder.Length > 0 && char.IsDigit(stringBuilder[0])) {
                 stringBuilder.Insert(0, "_");
             }
             return stringBuilder.ToString();
@@ -126,9 +125,9 @@ namespace Ralvevik.BlindUtilities.DataUtilities {
             number = int.MinValue;
             FindInteger(text, out int start, out int len);
             if (start != -1) {
-                number = int.Parse(text.Substring(start, len));
+                return int.TryParse(text.Substring(start, len), out number);
             }
-            return !(start == -1);
+            return false;
         }
 
         //Version of GetHashCode that is guaranteed to be the same between versions of .NET framework.
