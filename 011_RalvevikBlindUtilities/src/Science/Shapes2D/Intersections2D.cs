@@ -17,6 +17,7 @@ namespace Ralvevik.BlindUtilities.Science.Shapes2D
             var distanceMag = distanceSrc.magnitude;
             if (distanceMag > circleA.Radius + circleB.Radius) return false;
             if (distanceMag < Mathf.Abs(circleA.Radius - circleB.Radius)) return false;
+            if (distanceMag <= 0f) return false;
             var distanceMagInverse = 1 / distanceMag;
             // Distance from A's centre to the chord midpoint along the centre line, e.g. radii 5
             // and 5, centres 6 apart: a = 3, so h = 4.
