@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using Evdarel.Ability;
 using Evdarel.Application;
 using Evdarel.Bots;
+using Evdarel.Countries;
 using Evdarel.Game;
 using Evdarel.Game.Session;
 using Evdarel.Globe;
@@ -157,6 +159,36 @@ namespace Tests.Match
             Assert.Same(_player, Assert.Single(struck));
             // The announcements that follow finish on the frames after.
             Run(0.5f);
+        }
+
+        [Fact]
+        public void FirstStrikeReadinessFallsWhenANationWithReadyRocketsIsLost()
+        {
+            var progress = Get<FirstStrikeLoadProgress.Factory>().Create(_player);
+            foreach (var silo in _player.Nations.SelectMany(n => n.Silos.SiloArray))
+                silo.ModifyReadyCount(-silo.ReadyCount);
+            var lost = _player.Nations.First(n => !n.IsCapital());
+            lost.Silos.GetRockets(WeaponType.ICBM).ModifyReadyCount(1);
+            _player.Nations.First(n => n.IsCapital()).Silos.GetRockets(WeaponType.ICBM).ModifyReadyCount(1);
+            float ready = progress.Progress;
+
+            Get<ICountryController>().BlockPermanently(lost.Country.GraphId);
+            Run(0.2f);
+            Assert.DoesNotContain(lost, _player.Nations);
+            Assert.Equal(ready / 2, progress.Progress);
+        }
+
+        [Fact]
+        public void AStunnedCountryThatFallsCanStillBeBlocked()
+        {
+            var country = Powers.First(p => p != _player).Nations[0].Country;
+            var countries = Get<ICountryController>();
+            countries.StunCountry(country.GraphId, 30f);
+            country.State = CountryState.Destroyed;
+            Run(0.2f);
+
+            countries.BlockPermanently(country.GraphId);
+            Assert.Equal(CountryState.DirtyBomb, country.State);
         }
 
         [Fact]
