@@ -158,7 +158,7 @@ namespace Evdarel.Ability
         /// Stops summing once the threshold is reached. Example: with a threshold of 4, a count of
         /// 3 gives 0.75; a count of 6 stops early, giving 1 or more.
         /// </summary>
-        private void CountRockets(Unit unit) => CountRockets((INation)null);
+        private void CountRockets(Unit unit) => CountRockets(null);
 
         private void CountRockets(INation removed)
         {
