@@ -176,6 +176,8 @@ namespace Evdarel.UITools
             }
             
             
+            var minCorner = _graphicCorners[0].ToPlaneVector2(thisTransform.right, thisTransform.up);
+            var maxCorner = _graphicCorners[2].ToPlaneVector2(thisTransform.right, thisTransform.up);
             for (var i = 0; i < output.Vertices.Length; i++)
             {
                 var position = output.Vertices[i].Position.ToPlaneVector2(thisTransform.right, thisTransform.up);
@@ -183,8 +185,6 @@ namespace Evdarel.UITools
                 Vector2 uv1;
                 // Maps the plane position to 0..1 across the rectangle, then into the sprite's UV
                 // range; halfway across with UVs 0.25..0.75 gives 0.5.
-                var minCorner = _graphicCorners[0].ToPlaneVector2(thisTransform.right, thisTransform.up);
-                var maxCorner = _graphicCorners[2].ToPlaneVector2(thisTransform.right, thisTransform.up);
                 uv1.x = Mathf.InverseLerp(minCorner.x, maxCorner.x, position.x);
                 uv1.y = Mathf.InverseLerp(minCorner.y, maxCorner.y, position.y); 
 
