@@ -48,14 +48,19 @@ namespace Ralvevik.AddressableHandles
                 IDisposable loadingSubscription = null;
                 var loadingPending = true;
                 ChangePendingLoads(reference.AssetGUID, 1);
-                assetHandle = new AssetHandle<T>((assetReference, assetInstance) =>
+                // The load stops counting as pending once it completes or its holder is disposed, whichever comes first.
+                void EndPendingLoad()
                 {
-                    loadingSubscription?.Dispose();
                     if (loadingPending)
                     {
                         loadingPending = false;
                         ChangePendingLoads(reference.AssetGUID, -1);
                     }
+                }
+                assetHandle = new AssetHandle<T>((assetReference, assetInstance) =>
+                {
+                    loadingSubscription?.Dispose();
+                    EndPendingLoad();
                     RemoveAssetReference(assetReference, assetInstance);
                 }, source, reference);
                 var loadingHandle = assetHandle;
@@ -63,11 +68,7 @@ namespace Ralvevik.AddressableHandles
                 // holder count.
                 loadingSubscription = source.Subscribe(instance =>
                 {
-                    if (loadingPending)
-                    {
-                        loadingPending = false;
-                        ChangePendingLoads(reference.AssetGUID, -1);
-                    }
+                    EndPendingLoad();
                     OnLoadingCompleted(loadingHandle, instance);
                 });
                 return true;
