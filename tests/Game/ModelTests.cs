@@ -26,6 +26,7 @@ using Evdarel.Superweapons;
 using Evdarel.Tutorial;
 using Evdarel.UiImplementation.Windows;
 using Ralvevik.MVRP.Model;
+using Ralvevik.MVRP.Storage;
 using Tests.Libraries;
 using Tests.Ui;
 using UnityEngine;
@@ -197,6 +198,27 @@ namespace Tests.Game
             data.MaxOpponentsBeaten = 3;
             progression.Write(data);
             Assert.Equal(new[] { "FIRST 0/1", "WIN_USA 0/1", "BEAT_3", "PEACE" }, platform.Log);
+        }
+
+        [Fact]
+        public void ACompositeActionMovesPastAStepAlreadyDoneAndOneThatEndedBeforeItsControllerIsDisposedByIt()
+        {
+            var container = MatchRig.Build();
+            var actions = container.Resolve<GameActionFactory>();
+            var ended = actions.Create(new GameActionInitializationData(0, 1f), new GameActionInitializationData(0, 1f));
+            ended.Interrupt();
+            var controller = container.Resolve<GameActionCompositeController>();
+            controller.OnUpdate(0f);
+            Assert.DoesNotContain(ended, container.Resolve<IEntitiesStorage<IGameAction>>().Entities);
+
+            // A parent restored on a step that had finished takes up the next one.
+            var done = actions.Create(0, 1f, GameActionType.Construct, true);
+            done.Progress = 1f;
+            var next = actions.Create(0, 1f, GameActionType.Spawn, true);
+            var parent = actions.Create(0, 2f, GameActionType.Composite, new List<IGameAction> { done, next }, false);
+            Assert.Equal((GameActionType.Spawn, GameActionState.Started, true), (parent.Type, parent.State, next.IsActive));
+            next.Progress = 1f;
+            Assert.Equal(GameActionState.Completed, parent.State);
         }
 
         [Fact]

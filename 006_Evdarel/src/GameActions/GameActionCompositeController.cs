@@ -35,16 +35,15 @@ namespace Evdarel.GameActions
 			// Subscribes here, so Dispose must be called to unsubscribe from the loop.
 			_loopManager.Subscribe(this);
 
+			// Created before the loop over existing actions: an action already Completed or
+			// Cancelled there is queued at once, because the property subscription fires at once.
+			_disposalQueue = new Queue<IGameAction>();
+
 			// Actions already stored before construction are registered too.
 			for (var i = 0; i < _actionsStorage.Entities.Count; i++)
 			{
 				OnActionAdded(_actionsStorage.Entities[i]);
 			}
-
-			// Created after the loop over existing actions. An action already Completed or
-			// Cancelled there would hit a null queue, because the property subscription fires at
-			// once.
-			_disposalQueue = new Queue<IGameAction>();
 		}
 
 

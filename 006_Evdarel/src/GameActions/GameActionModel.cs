@@ -244,17 +244,17 @@ namespace Evdarel.GameActions
                     : (IGameAction)null;
             }
 
-            // Copying the current progress first lets a restored parent pick up where it stopped;
-            // a value of 1 or more advances at once.
-            Progress = _currentAction.Progress;
-
             SetupCurrentAction();
+
+            // Copying the current progress once it is set up lets a restored parent pick up where
+            // it stopped; a value of 1 or more advances at once.
+            Progress = _currentAction.Progress;
         }
 
         /// <summary>
         /// Cancelling the current inner action cancels the whole parent, and its progress becomes
-        /// the parent's progress. The subscriptions are kept per action so they can be disposed on
-        /// hand-over.
+        /// the parent's progress from its next change on. The subscriptions are kept per action so
+        /// they can be disposed on hand-over.
         /// </summary>
         private void SetupCurrentAction()
         {
@@ -266,6 +266,7 @@ namespace Evdarel.GameActions
                 .AddTo(actionSubscription);
 
             _currentAction.GetProperty<float>(nameof(GameActionModel.Progress))
+                .Skip(1)
                 .Subscribe(progress => Progress = progress)
                 .AddTo(actionSubscription);
 
@@ -323,12 +324,12 @@ namespace Evdarel.GameActions
             }
 
             _currentAction = InnerActions[_currentIndex];
-            // The parent takes the next inner action's progress and type; if that progress is
-            // already at 1 or more, this runs again.
-            Progress = _currentAction.Progress;
+            // The parent takes the next inner action's type, then its progress once it is set up;
+            // if that progress is already at 1 or more, this runs again.
             Type = _currentAction.Type;
 
             SetupCurrentAction();
+            Progress = _currentAction.Progress;
         }
     }
 }
