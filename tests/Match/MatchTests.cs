@@ -128,7 +128,11 @@ namespace Tests.Match
             float hitPoints = target.HitPoints;
 
             Get<IOffensiveRocketsController>().Launch(_player, nation, target.Position, icbm);
-            Assert.Single(Get<IEntitiesStorage<IOffender>>().Entities);
+            var rocket = Assert.Single(Get<IEntitiesStorage<IOffender>>().Entities);
+            // Saved and loaded again, the rocket keeps the state its action ends with when it crashes.
+            int index = 0;
+            var loaded = Get<OffenderFactory>().Create(99, rocket.GetPatchByMask(ulong.MaxValue, null), ref index, null);
+            Assert.Equal(Evdarel.GameActions.GameActionState.Completed, loaded.CrashState);
             Assert.Equal(Evdarel.GameActions.GameActionType.Attack, nation.Activity.Type);
             Run(icbm.DeliveryTime[0] + 0.5f);
 

@@ -174,6 +174,12 @@ namespace Evdarel.Rockets.Offenders
                                 {
                                     DamageDistribution = DamageDictionary.Deserialize(c);
                                 }), 
+                new PropertySerialization(nameof(CrashState),
+                                () => BitConverter.GetBytes((int)CrashState),
+                                c =>
+                                {
+                                    CrashState = (GameActionState)c.ReadInt();
+                                }),
             });
         }
     }
