@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Evdarel.Globe;
 using Evdarel.Rockets.Offenders;
+using Evdarel.SceneSystem;
 using Host;
 using Mailchimp;
 using Ralvevik.MVRP.Storage;
@@ -79,15 +80,20 @@ namespace Tests.Jobs
             Assert.Contains("_mainText=\"Restart the game?\"", Play("key Escape", "click Pause/Restart"));
             Assert.StartsWith("[Game] GameWindow", Play("click Confirmation/Option1", "wait 2"));
             Assert.Equal(2 * bots, Count("Bot "));
+            // Each start of the match is reported to analytics as a start, with the superpower's token.
+            Assert.Equal(2, Count("[Adjust] event ev-gamestart-usa"));
         }
 
         [Fact]
         public void SaveAndQuitToTheMenuThenContinueTheSavedMatch()
         {
             NewMatch("Trident");
+            var unloads = new SceneUnloads();
+            Stage.Bootstrap.Container.Resolve<ISceneLoadingFacade>().SubscribeToSceneEvents(Evdarel.Game.Scenes.GameScene, unloads);
             Play("wait 5", "key Escape", "click Pause/Exit");
             var menu = Play("click Confirmation/Option1", "wait 2");
             Assert.Contains("[MainMenu]", menu);
+            Assert.Equal(1, unloads.Count);
             Assert.Contains("_continueButton", menu);
             Assert.True(File.Exists(Path.Combine(_dataPath, "GameSave.fs")));
             Assert.StartsWith("[Game] GameWindow", Play("click Tutorial/Back", "click MainMenu/_continueButton", "wait 2"));
@@ -95,6 +101,13 @@ namespace Tests.Jobs
             int research = Count("researches");
             Play("key Space", "wait 30");
             Assert.True(Count("researches") > research);
+        }
+
+        private sealed class SceneUnloads : ISceneEventsReceiver
+        {
+            public int Count;
+            public void OnSceneLoaded(string name) { }
+            public void OnSceneUnloaded(string name) => Count++;
         }
     }
 }

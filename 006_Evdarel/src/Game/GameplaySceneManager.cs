@@ -74,9 +74,9 @@ namespace Evdarel.Game
             
             _trueEndingWindow.ExitCommand = continueOnGameEndCommand;
 
-            // This GameEnd analytics event fires when the scene manager initialises, using the
+            // This GameStart analytics event fires when the scene manager initialises, using the
             // current session description.
-            _analyticsManager.TriggerEventWithGameData(AnalyticsEventID.GameEnd, _gameSessionStorage.Value.Description);
+            _analyticsManager.TriggerEventWithGameData(AnalyticsEventID.GameStart, _gameSessionStorage.Value.Description);
         }
 
         private void RestartGame()

@@ -73,9 +73,8 @@ namespace Evdarel.SceneSystem
             // when the game goes away.
             _mainMenuRoot.Enable();
             await _sceneLoader.UnloadScene(Scenes.GameScene);
-            // Receivers of the game scene's unload are told here directly and again inside the
-            // dispatched callback below, so each switch reports the unload twice.
-            _sceneEventsReceiver.OnSceneUnloaded(Scenes.GameScene);
+            // Receivers of the game scene's unload are told once, inside the dispatched callback
+            // below.
             _currentScene = Scenes.MainMenu;
             // Menu screens run capped at 60 frames per second; only the game scene runs at the
             // display refresh rate.
@@ -96,7 +95,6 @@ namespace Evdarel.SceneSystem
             // The game scene is fully unloaded before cross-promo loads, so the two are never
             // loaded together.
             await _sceneLoader.UnloadScene(Scenes.GameScene);
-            _sceneEventsReceiver.OnSceneUnloaded(Scenes.GameScene);
             await _sceneLoader.LoadScene(Scenes.CrossPromo);
             _currentScene = Scenes.CrossPromo;
             FPSLimiter.LimitTo(60);
@@ -136,7 +134,6 @@ namespace Evdarel.SceneSystem
             }
             _mainMenuRoot.Enable();
             await _sceneLoader.UnloadScene(Scenes.CrossPromo);
-            _sceneEventsReceiver.OnSceneUnloaded(Scenes.CrossPromo);
             _currentScene = Scenes.MainMenu;
             FPSLimiter.LimitTo(60);
             _mainThreadDispatcher.RunOnMainThread(() =>

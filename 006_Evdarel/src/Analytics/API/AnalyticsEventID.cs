@@ -5,7 +5,7 @@ namespace Evdarel.Analytics.API
     /// </summary>
     public enum AnalyticsEventID
     {
-        GameEnd,
+        GameStart,
         MatchEnd,
         Restart,
         GoToMainMenu,
