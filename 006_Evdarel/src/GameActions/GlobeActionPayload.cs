@@ -9,6 +9,6 @@ namespace Evdarel.GameActions
     [UsedImplicitly]
     public class GlobeActionPayload
     {
-        private Vector3 Target { get; set; }
+        public Vector3 Target { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace Evdarel.GlobeInput
         public float SphereCastRadius => _sphereCastRadius;
 
         /// <summary>
-        /// Turns a constraint into a physics layer mask. AnyPhysicalObject and None return at once.
+        /// Turns a constraint into a physics layer mask. AnyPhysicalObject and Nowhere return at once.
         /// Any other value is read as flags, and the layers of every mapping it contains are OR-ed
         /// together.
         /// </summary>
